@@ -1201,7 +1201,7 @@ public class palissade : MonoBehaviour
                 }
                 // The text form of the float is parsed as an int, which throws if it contains a
                 // decimal part. For example, 38.5*100 would need to print as "3850".
-                scriptPiste.changerLongueurTerrain(int.Parse((valeurLongueur * 100).ToString()));
+                scriptPiste.changerLongueurTerrain(int.Parse((valeurLongueur * 100).ToString("G7")));
             }
             else
             {

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public class savePHP : MonoBehaviour {
-	private string url = "https://configurateur.example/";
+	public string url = "https://configurateur.example/";
 	private string urlEnvoyee;
 	private JSONObject j = new JSONObject(JSONObject.Type.OBJECT);
 	private JSONObject jGrilles = new JSONObject(JSONObject.Type.OBJECT);

@@ -17,7 +17,7 @@ public class takeScreenshot : MonoBehaviour {
 	public int resHeight = 1200;
 
 
-    private string screenShotURL = "http://upload.example/upload_file.php";
+    public string screenShotURL = "http://upload.example/upload_file.php";
 	
 	void Start()
 	{		

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Builds the track under ConteneurPiste and its lane lines under ConteneurLigne. Lengths are in
 /// centimetres: divided by 100 for world positions and by 1000 for scales.
 /// </summary>
-public class pisteokentreeA : MonoBehaviour 
+public class piste : MonoBehaviour 
 {
 
 	// 2. variables
@@ -22,6 +22,7 @@ public class pisteokentreeA : MonoBehaviour
 	public GameObject ConteneurLigne;
 	public GameObject PlateForme;
 	public GameObject Terrain;
+	public accueil scriptAccueil;
 	
 	/// <summary>
 	/// Overwritten by calculAB at start, so the Inspector value only matters if that step is
@@ -33,10 +34,20 @@ public class pisteokentreeA : MonoBehaviour
 	public int longueurPFMax = 5000; 
 	public int largeurPFMax = 2500;
 	
-	public int longueurTerrain = 2400;
-	public int largeurTerrain = 1500;
+	// Terrain (statique : palissade et fronton le lisent par le type) et rayon des virages en
+	// demi-cercle, bord extérieur de la piste, que palissade.majInfos ajoute à chaque bout.
+	public static int longueurTerrain = 2400;
+	public static int largeurTerrain = 1500;
+	public static int RayonPisteInfo;
+	// Largeur du terrain et des écarts de sécurité des buts, donnée par fronton.majInfos.
+	public int largeurTerrainVraie;
+	
+	// Plateforme suivant les côtés (sinon figée), virages en quart de cercle (sinon demi-cercles).
+	public bool PFLibre = true;
+	public bool QuartOuDemi = false;
 	
 	public int nbCouloirs = 2;
+	public int nbCouloirsPrec = 2;
 	public int largeurCouloirs = 70;
 	
 	public int securiteAutourPiste = 100;
@@ -77,14 +88,17 @@ public class pisteokentreeA : MonoBehaviour
 
 
 	/// <summary>
-	/// Platform = field + inner margin + all lanes + outer margin on each axis. With the defaults:
-	/// 2400+100+2*70+100 = 2740 long and 1500+100+140+100 = 1840 wide.
+	/// Platform = field + inner margin + all lanes + outer margin on both sides of each axis. With
+	/// the defaults: 1500+2*(100+2*70+100) = 2180 wide, and 2400+680 = 3080 long in quarter circles.
+	/// Half circles are centred on the field ends with the radius RayonPisteInfo = 2180/2-100 = 990,
+	/// so the length is the field plus the platform width: 2400+2180 = 4580.
 	/// </summary>
 	private void calculAB()
 	{
         // calcul dimensions plateforme
-        longueurPF = longueurTerrain+ securiteInterieurPiste + nbCouloirs*largeurCouloirs + securiteAutourPiste;
-        largeurPF = largeurTerrain + securiteInterieurPiste + nbCouloirs*largeurCouloirs + securiteAutourPiste;
+        largeurPF = largeurTerrain + 2*(securiteInterieurPiste + nbCouloirs*largeurCouloirs + securiteAutourPiste);
+        RayonPisteInfo = largeurPF/2 - securiteAutourPiste;
+        longueurPF = longueurTerrain + (QuartOuDemi ? largeurPF - largeurTerrain : largeurPF);
         
         // Only logs when the maximum is exceeded; the computed size is kept as is.
         if (longueurPF > longueurPFMax) {Debug.Log("Longueur trop grande !!!");}
@@ -107,8 +121,8 @@ public class pisteokentreeA : MonoBehaviour
 	
 		//Construction du tracé
 		
-		// cas 1 : terrain moins long qu'un couloir plus deux demi-cercles
-		if (longueurTerrain < (longueurPF-largeurPF)) 
+		// cas 1 : deux demi-cercles, cas 2 (else) : quarts de cercle aux coins du terrain
+		if (!QuartOuDemi) 
 		{
 			
 			for (int n = 0; n < (nbCouloirs); n++)
@@ -117,7 +131,7 @@ public class pisteokentreeA : MonoBehaviour
 				// becomes a float.
 				positionX = (longueurPF-largeurPF)/2;
 				// Centre line of lane n: half the width, less the outer margin, less half a lane,
-				// less n lanes. Defaults, n=0: 920-100-35 = 785.
+				// less n lanes. Defaults, n=0: 1090-100-35 = 955.
 				positionZ = largeurPF/2 - securiteAutourPiste - largeurCouloirs/2 - n*largeurCouloirs;
 				rayonPiste = largeurPF/2 - securiteAutourPiste - largeurCouloirs/2 - n*largeurCouloirs;
 				
@@ -275,16 +289,16 @@ public class pisteokentreeA : MonoBehaviour
 			{
 				
 				// Side straight for lane n, measured from the platform length. Defaults, n=0:
-				// 1370-100-35 = 1235.
+				// 1540-100-35 = 1405.
 				positionX = longueurPF/2 - securiteAutourPiste - largeurCouloirs/2 - n*largeurCouloirs;
 				// Bend centres sit at the ends of the field: 1200 with the defaults.
 				positionXRond = longueurTerrain/2;
 				positionZ = largeurPF/2 - securiteAutourPiste - largeurCouloirs/2 - n*largeurCouloirs; 
-				// Height of the bend centres above and below the middle: (1840-(2740-2400))/2 =
+				// Height of the bend centres above and below the middle: (2180-(3080-2400))/2 =
 				// 750 with the defaults.
 				positionZAngle = (largeurPF-(longueurPF-longueurTerrain))/2; 
 				// Bend radius comes from the space left beyond the field ends. Defaults, n=0:
-				// 340/2-35-100 = 35.
+				// 680/2-35-100 = 205.
 				rayonPiste = (longueurPF-longueurTerrain)/2 - largeurCouloirs/2 - securiteAutourPiste - n*largeurCouloirs;
 				
 					// piste HAUT
@@ -315,7 +329,7 @@ public class pisteokentreeA : MonoBehaviour
 					pistei.gameObject.SetActive(true);
 				    pistei.gameObject.name = newName;
 				    pistei.transform.parent = ConteneurPiste.transform;
-				    // Side straights span the width left between the bends: 1840+2400-2740 = 1500,
+				    // Side straights span the width left between the bends: 2180+2400-3080 = 1500,
 				    // so 5 seconds into the clip.
 				    pistei.animation["AnimPiste"].time = ((largeurPF+longueurTerrain-longueurPF)/10f)/30f;
 				    pistei.animation["AnimPiste"].speed = 0f ;
@@ -478,6 +492,69 @@ public class pisteokentreeA : MonoBehaviour
 	public void ChoixLargeurCouloir()
 	{
 			changeCouloirs(largeurCouloirs);
+	}
+	
+	/// <summary>
+	/// Appelée en dernier par accueil.ouvrirAppli, quand les côtés ont donné les tailles de la
+	/// plateforme (ou savePHP celles du projet ouvert). Avec bSuiteChargement, passe la main au
+	/// chargement (accueil.lanceSuiteOpenAccessories), qui finit par rafficherPoteauxPerso : voile
+	/// d'attente caché et construirePiste.
+	/// </summary>
+	public void InitPiste(bool bSuiteChargement)
+	{
+		// Rayon des demi-cercles d'après la largeur de la plateforme, aussi quand elle est figée.
+		RayonPisteInfo = largeurPF/2 - securiteAutourPiste;
+		if (bSuiteChargement)
+		{
+			scriptAccueil.lanceSuiteOpenAccessories();
+		}
+	}
+	
+	/// <summary>
+	/// Longueur de la plateforme (cm) calculée par palissade.majInfos.
+	/// </summary>
+	public void changerLongueurTerrain(int longueur)
+	{
+		longueurPF = longueur;
+	}
+	
+	/// <summary>
+	/// Largeur de la plateforme (cm) et largeur réelle du terrain avec les écarts des buts (axe),
+	/// calculées par fronton.majInfos. Le rayon des demi-cercles en découle.
+	/// </summary>
+	public void changerLargeurTerrain(int largeur, int axe)
+	{
+		largeurPF = largeur;
+		largeurTerrainVraie = axe;
+		RayonPisteInfo = largeurPF/2 - securiteAutourPiste;
+	}
+	
+	/// <summary>
+	/// Longueur de terrain minimale (m) pour ce type d'angle, comparée par palissade.changeTypeAngle
+	/// à la longueur affichée. La ligne de palissade vaut le terrain moins 2 m, et moins
+	/// 2*(taille de l'angle-100) avec des angles ; 4 cases par mètre. Un but brésilien est centré sur
+	/// case25, première case impaire au quart de la ligne ou après, et fermé par des poteaux à
+	/// demiBut cases : 4 si un but actif fait 2 m, sinon 2 (aussi sans but, pour celui de 1 m qui
+	/// peut venir). Le poteau de bout est en case 1, ou en case 5 derrière un angle
+	/// (setCasesAngles). remplirIntervalles ne sait pas remplir un intervalle de
+	/// 2 cases : il faut case25 >= poste+demiBut+4, ce que donne toute ligne d'au moins
+	/// 100*(poste+demiBut+3) cm. Buts de 1 m : 8 m sans angle, 12 m en angle rond, 12,2 m à 45°.
+	/// </summary>
+	public float checkLongueurMinButBr(int typeAngle)
+	{
+		int demiBut = 2;
+		if ((Global.bButBresilienGauche && Global.largeurButBresilienGauche == 200) || (Global.bButBresilienDroite && Global.largeurButBresilienDroite == 200))
+		{
+			demiBut = 4;
+		}
+		int poste = 1;
+		int anglesLongueur = 0;
+		if (typeAngle > 0)
+		{
+			poste = 5;
+			anglesLongueur = 2*(int.Parse(Global.tailleObjets[typeAngle == 1 ? "grilleAngleRond" : "grilleAngleDroit"].ToString()) - 100);
+		}
+		return (100*(poste+demiBut+3) + 200 + anglesLongueur)/100f;
 	}
 	
 	

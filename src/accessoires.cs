@@ -1,9 +1,10 @@
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 /// <summary>
 /// Accessoire posé dans une palissade ou à côté d'une ligne (portillon, passage PMR, banc, poubelle,
-/// appui et rack vélo ; prefabs "accessoire*"). Sa position et son nom servent à la suppression, à la
-/// sauvegarde et au devis (decompteAccessoires).
+/// appui et rack vélo ; prefabs "accessoire*"). Sa position et son nom servent au devis (decompteAccessoires)
+/// et à la suppression de l'accessoire dans sa ligne.
 /// </summary>
 public class accessoires : MonoBehaviour {
 
@@ -71,6 +72,28 @@ public class accessoires : MonoBehaviour {
 		// Les variantes de hauteur inactives de l'accessoire sont mises à jour aussi.
 		foreach( poteauAttaches attaches in gameObject.GetComponentsInChildren<poteauAttaches>(true) ) {
 			afficherVariante(attaches.gameObject, indice);
+		}
+	}
+
+	// Un clic sur l'accessoire posé (effacement permis, clic hors de l'UI) l'enlève de sa ligne.
+	// palissade.suppressionAccessoire reconstruit toute la palissade sans accessoire : les autres
+	// accessoires de la palissade y sont donc reposés aussitôt, à leur case.
+	void OnClick() {
+		if( Global.bAccessoiresEffacables && !EventSystem.current.IsPointerOverGameObject() ) {
+			palissade lignePalissade = transform.parent.GetComponent<palissade>();
+			if( lignePalissade != null ) {
+				accessoires[] tous = lignePalissade.GetComponentsInChildren<accessoires>();
+				lignePalissade.suppressionAccessoire(nomAccessoire, indicePos);
+				foreach( accessoires autre in tous ) {
+					if( autre != this ) {
+						lignePalissade.ajoutAccessoire(autre.nomAccessoire, autre.indicePos);
+					}
+				}
+			}
+			else {
+				transform.parent.GetComponent<fronton>().suppressionAccessoire(nomAccessoire, indicePos);
+			}
+			Destroy(gameObject);
 		}
 	}
 }

@@ -92,6 +92,10 @@ public class but : MonoBehaviour {
 		}
 
 		afficherPanier();
+
+		// La plate-forme s'allonge de Global.espaceBasket par panier de but (palissade.majInfos) : ses
+		// dimensions sont recalculées, par la palissade du bas comme après la construction des lignes.
+		GameObject.Find("palissadeBas").GetComponent<palissade>().majInfos();
 	}
 
 	// Affiche le panier selon les valeurs de Global pour ce but (aucun si absent ou de hauteur 0).

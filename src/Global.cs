@@ -769,6 +769,9 @@ public GameObject cameraUI;	// Variable liée à la caméra UI.
 
         bPanneauOuvert = false;
         coteTerrainChoisi = 2;
+        bEntretoiseVisible = false;
+        bAccessoiresEffacables = false;
+        bAnglesDansPalissade = true;
 
         // Loading a scene does not reset static fields. Every static that belongs to the project
         // has to be set back by hand before the reload, including the ones held by accueil.

@@ -1300,10 +1300,10 @@ public class fronton : MonoBehaviour {
 					p.bPareBallon=true;
 					
 					if( ligneActu == 2 ) {
-						p.changeHauteur(Global.hauteurPareBallonDefaut2);
+						p.changeHauteur(Mathf.Max(3, Global.hauteurPareBallonDefaut2));
 					}
 					else {
-						p.changeHauteur(Global.hauteurPareBallonDefaut3);
+						p.changeHauteur(Mathf.Max(3, Global.hauteurPareBallonDefaut3));
 					}
 					
 				}

@@ -67,6 +67,14 @@ public class piste : MonoBehaviour
 			
 	
 	// 3. démarrage des programmes
+	void Awake()
+	{
+		// Les statiques survivent au rechargement de la scène (Global.restartGame) : le terrain
+		// d'un projet ouvert reprend ici ses valeurs par défaut.
+		longueurTerrain = 2400;
+		largeurTerrain = 1500;
+	}
+	
 	void Start() 
 	{
 		// The platform size must be computed before construirePiste, which reads longueurPF and

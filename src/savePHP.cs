@@ -273,14 +273,14 @@ public class savePHP : MonoBehaviour {
 	
 	public void saveAccessoires(){ // saveAccessoires()
 		// j is shared by the walkers and is cleared first, so each save sends only the current
-		// accessories. When none are found, no request is sent at all.
+		// accessories. When none are found, the empty list is sent, so the earlier ones are dropped.
 		j.Clear();
 		parcourPalissade(palissadeHaut);
 		parcourPalissade(palissadeBas);
 		parcourFronton(frontonGauche);
 		parcourFronton(frontonDroite);
 		
-		if (j.Count > 0 ){
+		if (j != null) {
 			urlEnvoyee = url + "saveAccessoires.php" ;	
 			form = new WWWForm();
 			form.AddField("id_projet",accueil.id_projet);

@@ -1,4 +1,4 @@
-// Stand-in (remplaçant) de l'asset JSONObject (Defective Studios) pour exécuter les scripts hors de Unity :
+// Stand-in (remplaçant) de l'asset JSONObject pour exécuter les scripts hors de Unity :
 // seuls les membres appelés par src/ (savePHP). Print écrit du vrai JSON.
 // Comme dans l'asset : Add fait d'un objet un tableau (ses éléments), AddField fait d'un tableau un objet
 // (ses champs), Clear le remet à vide (type NULL, imprimé "null").

@@ -1233,8 +1233,8 @@ public class fronton : MonoBehaviour {
 
 
 		// Saves the height and greys out the height-2 toggle when the ball stop is 2. All panels,
-		// corner panels, the goal and the posts are then refreshed. Goal posts take the new height
-		// with no minimum of 3.
+		// corner panels, the goal and the posts are then refreshed. Goal posts take the new height,
+		// with a minimum of 3.
 		if( Global.bModePareBallon == true ) {
 
 			// en ligne 2

@@ -280,7 +280,6 @@ public class savePHP : MonoBehaviour {
 		parcourFronton(frontonGauche);
 		parcourFronton(frontonDroite);
 		
-		if (j != null) {
 			urlEnvoyee = url + "saveAccessoires.php" ;	
 			form = new WWWForm();
 			form.AddField("id_projet",accueil.id_projet);
@@ -288,7 +287,6 @@ public class savePHP : MonoBehaviour {
 			string json = j.Print(false);
 			form.AddField("Acc",json);
 			StartCoroutine(PostData());
-		}
 	
 	}
 	

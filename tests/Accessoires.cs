@@ -30,7 +30,6 @@ public class AccessoiresClotures {
 		try {
 			Outils.Faire("Global switchBAccessoiresEffacables true", "clic PalissadeHaut/accessoirePortail2m(Clone)");
 		} finally {
-			// restartGame ne remet pas l'effacement à faux.
 			Global.bAccessoiresEffacables = false;
 		}
 		Assert.Equal(0, Compter("PalissadeHaut", "accessoirePortail2m"));

@@ -84,7 +84,7 @@ public class Affichage {
 		Outils.Faire("ToggleAfficherFrontonsSeuls isOn true", "Global afficherButsSeuls false", "Global afficherFrontonsSeuls false");
 		Assert.All(cameras, c => Assert.Equal(-1, c.cullingMask));
 		Assert.False(Outils.Comp<Toggle>("ToggleAfficherFrontonsSeuls").isOn);
-		// Platines cachées, entretoises montrées (restartGame ne remet pas bEntretoiseVisible).
+		// Platines cachées, entretoises montrées.
 		Outils.Faire("Global switchPlatinesVisibles false");
 		Assert.All(Hote.TousLesObjets().Where(o => o.GetComponent<platine>() != null && o.activeInHierarchy), p => Assert.False(p.transform.GetChild(0).gameObject.activeSelf));
 		try {

@@ -105,7 +105,6 @@ public class OptionsClotures {
 			Assert.Equal(LayerMask.NameToLayer("Palissades"), angle.layer);
 			Assert.Equal(1, angle.GetComponentInChildren<grille>().taille);
 		} finally {
-			// restartGame ne remet pas les angles dans la palissade.
 			Global.bAnglesDansPalissade = true;
 		}
 	}

@@ -10,8 +10,8 @@
 //   attendre [n]                   n images (1 par défaut)
 //   quitter
 // Un objet se nomme par son nom, « Nom#2 » pour le 2e objet de ce nom (les actifs d'abord), ou par un
-// chemin « Parent/Enfant ». Argument : l'adresse du serveur (http://127.0.0.1:PORT/), qui règle l'url de
-// savePHP et celle de takeScreenshot.
+// chemin « Parent/Enfant ». Arguments : l'adresse du serveur (http://127.0.0.1:PORT/), qui règle l'url de
+// savePHP et celle de takeScreenshot, puis « casque » pour déclarer un casque branché (vue Ctrl+G).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -33,6 +33,7 @@ public static class Programme {
 		if (args.Length > 0) {
 			Adresse = args[0];
 		}
+		OVRManager.display.isPresent = args.Length > 1 && args[1] == "casque";
 		ConstruireScene();
 		string ligne;
 		while (!Hote.Quitte && (ligne = Console.ReadLine()) != null) {

@@ -101,15 +101,15 @@ public class Affichage {
 		Assert.Contains("OpenURL https://www.youtube.com/", Sortie("Global lancerAideVideo"));
 	}
 
-	// Ctrl+G échange les caméras de l'UI et du casque quand un casque est là ; rien sinon.
+	// Ctrl+G échange les caméras de l'UI et du casque quand l'hôte en déclare un (argument « casque ») ; rien sinon.
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]
 	public void casqueParCtrlG(bool casque) {
-		OVRManager.display.isPresent = casque;
 		try {
 			Outils.Demarrer();
-			Outils.Ouvrir();
+			Console.SetIn(new StringReader("accueil ouvrirAppli"));
+			Programme.Main(casque ? new[] { Programme.Adresse, "casque" } : new[] { Programme.Adresse });
 			GameObject ui = Programme.Trouver("CameraUI"), oculus = Programme.Trouver("OVRCameraRig");
 			Outils.Faire("touche G");
 			Assert.Equal((true, false), (ui.activeSelf, oculus.activeSelf));
@@ -175,7 +175,7 @@ public class Affichage {
 		Outils.Faire("attendre 40");
 		Assert.Equal(((Time.time - temps) * 100f + angle) % 360f, logo.eulerAngles.y, 1);
 		// toto désactive le collider cliqué.
-		new GameObject("toto").AddComponent<toto>();
+		Outils.Faire("toto SetActive true");
 		BoxCollider cible = new GameObject("cibleToto").AddComponent<BoxCollider>();
 		Assert.Contains("cibleToto", Sortie("attendre", "clic cibleToto"));
 		Assert.False(cible.enabled);

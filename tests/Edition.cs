@@ -41,6 +41,7 @@ public class EditionClotures {
 		Assert.True(Outils.Comp<Toggle>("ToggleGrillePerso1m").isOn);
 		Outils.Faire("Global changeTypeGrille 1", "Global changeHauteurGrille 2");
 		Assert.Equal("materiauBois", g.GetComponent<Renderer>().sharedMaterials[2].name);
+		Assert.Equal("grilleBois2m", g.GetComponent<MeshFilter>().mesh.name);
 		Assert.True(g.grille2m.activeSelf && !g.grille3m.activeSelf);
 		Outils.Faire("Global changeAffichageGrille false");
 		Assert.False(Actif(Grille + "/selection"));

@@ -81,7 +81,7 @@ public class Projets : IDisposable {
 		Assert.Equal("Paris - 75001", Outils.Comp<Text>("HeaderCPVille").text);
 		Assert.Equal(612345678, accueil.telephone);
 		Assert.Equal(90, Outils.Comp<piste>("Piste").largeurCouloirs);
-		Assert.True(Outils.Comp<Toggle>("Toggle90cm").isOn);
+		Assert.True(Outils.Comp<Toggle>("Toggle90cm").isOn && !Outils.Comp<Toggle>("Toggle70cm").isOn);
 		Assert.False(Global.bVolley);
 		Assert.False(Outils.Comp<Toggle>("ToggleVolley").isOn);
 		Assert.Equal(2, Outils.Comp<majUIcouleurs>("majUIcouleurs").indiceCouleurPlastique);

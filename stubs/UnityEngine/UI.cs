@@ -95,10 +95,29 @@ namespace UnityEngine.UI {
 	public class Toggle : Selectable {
 
 		[SerializeField] private bool coche = false;
+		public ToggleGroup group;
 
+		// Cochée, elle décoche les autres cases de son groupe (si elle est active), comme dans Unity.
 		public bool isOn {
 			get { return coche; }
-			set { coche = value; }
+			set {
+				coche = value;
+				if (value && group != null && enabled && gameObject.activeInHierarchy) {
+					group.NotifyToggleOn(this);
+				}
+			}
+		}
+	}
+
+	// Groupe de cases dont une seule est cochée : les cases actives qui le désignent (Toggle.group).
+	public class ToggleGroup : UIBehaviour {
+
+		public void NotifyToggleOn(Toggle toggle) {
+			foreach (Toggle t in FindObjectsOfType(typeof(Toggle))) {
+				if (t.group == this && t != toggle) {
+					t.isOn = false;
+				}
+			}
 		}
 	}
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
+using System.Collections;
 
 /// <summary>
 /// Accessoire posé dans une palissade ou à côté d'une ligne (portillon, passage PMR, banc, poubelle,
@@ -76,24 +77,59 @@ public class accessoires : MonoBehaviour {
 	}
 
 	// Un clic sur l'accessoire posé (effacement permis, clic hors de l'UI) l'enlève de sa ligne.
-	// palissade.suppressionAccessoire reconstruit toute la palissade sans accessoire : les autres
-	// accessoires de la palissade y sont donc reposés aussitôt, à leur case.
+	// palissade.suppressionAccessoire reconstruit toute la palissade sans accessoire, et les frontons
+	// sans les leurs : les autres accessoires sont reposés à l'image suivante (reposerAccessoires).
 	void OnClick() {
 		if( Global.bAccessoiresEffacables && !EventSystem.current.IsPointerOverGameObject() ) {
 			palissade lignePalissade = transform.parent.GetComponent<palissade>();
 			if( lignePalissade != null ) {
-				accessoires[] tous = lignePalissade.GetComponentsInChildren<accessoires>();
+				lignePalissade.StartCoroutine(reposerAccessoires(this));
 				lignePalissade.suppressionAccessoire(nomAccessoire, indicePos);
-				foreach( accessoires autre in tous ) {
-					if( autre != this ) {
-						lignePalissade.ajoutAccessoire(autre.nomAccessoire, autre.indicePos);
-					}
-				}
 			}
 			else {
 				transform.parent.GetComponent<fronton>().suppressionAccessoire(nomAccessoire, indicePos);
 			}
 			Destroy(gameObject);
+		}
+	}
+
+	// Cases de la palissade où se marque l'accessoire : bancs et poubelles à côté, portails et PMR dedans.
+	public static string[] casesDe(palissade ligne, string nom) {
+		if( nom.Contains("Poubelle") || nom.Contains("Banc") ) {
+			return ligne.tabAccessoiresAssisDebout;
+		}
+		return ligne.tabAccessoiresConstruction;
+	}
+
+	// Lancée juste avant une insertion ou une suppression dans une palissade, elle relève aussitôt (dans
+	// StartCoroutine) les accessoires posés sur les lignes, sauf celui qu'on retire ; à l'image suivante,
+	// quand les pièces remplacées sont détruites (palissade.supprimerGrille prendrait sinon une ancienne
+	// grille du même indice), elle repose à sa case chaque accessoire dont la case s'est vidée. Les
+	// frontons viennent après les palissades : y reposer un portail refait les frontons (fronton.majLigne),
+	// qui perdent alors leurs accessoires.
+	public static IEnumerator reposerAccessoires(accessoires retire) {
+		ArrayList lignes = new ArrayList(FindObjectsOfType(typeof(palissade)));
+		lignes.AddRange(FindObjectsOfType(typeof(fronton)));
+		ArrayList releve = new ArrayList();
+		foreach( MonoBehaviour ligne in lignes ) {
+			foreach( accessoires a in ligne.GetComponentsInChildren<accessoires>() ) {
+				if( a != retire ) {
+					releve.Add(new object[] { ligne, a.nomAccessoire, a.indicePos });
+				}
+			}
+		}
+		yield return null;
+		foreach( object[] r in releve ) {
+			string nom = (string)r[1];
+			int position = (int)r[2];
+			palissade p = r[0] as palissade;
+			fronton f = r[0] as fronton;
+			if( p != null && string.IsNullOrEmpty(casesDe(p, nom)[position]) ) {
+				p.ajoutAccessoire(nom, position);
+			}
+			else if( f != null && string.IsNullOrEmpty(f.tabAccessoiresVelo[position]) ) {
+				f.ajoutAccessoire(nom, position);
+			}
 		}
 	}
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Sur chaque bloc capteur (objets/blocCapteur), posé par palissade ou fronton sur une case libre de la
 /// ligne. Survolé pendant le glisser d'une icône d'accessoire, il s'inscrit comme bloc de réception ;
 /// au lâcher il pose l'accessoire à sa case (indiceBloc) par l'ajoutAccessoire de sa ligne, si
-/// l'accessoire est du genre de son conteneur et si la case est encore libre.
+/// l'accessoire est du genre de son conteneur et si ses cases sont encore libres.
 /// Le genre vient du conteneur qui porte le bloc : ConteneurCapteurs1m/2m/3m de la palissade (portails et
 /// PMR de cette largeur), ConteneurCapteursPoubelle (poubelles), ConteneurCapteursAssisDebout (bancs),
 /// et pour un fronton ConteneurCapteursPoubelle (poubelles) et ConteneurCapteursVelo (appuis et racks vélo).
@@ -45,14 +45,12 @@ public class capteurAccessoire : MonoBehaviour {
 			return;
 		}
 		if (lignePalissade != null) {
-			string[] tabCases = lignePalissade.tabAccessoiresConstruction;
-			if (genre == "Poubelle" || genre == "Banc") {
-				tabCases = lignePalissade.tabAccessoiresAssisDebout;
-			}
-			if (estLibre(tabCases)) {
+			int largeur = genre.EndsWith("m") ? int.Parse(genre.Substring(0, 1)) : 0;
+			if (estLibre(accessoires.casesDe(lignePalissade, nomAccessoire), largeur)) {
+				lignePalissade.StartCoroutine(accessoires.reposerAccessoires(null));
 				lignePalissade.ajoutAccessoire(nomAccessoire, indiceBloc);
 			}
-		} else if (estLibre(ligneFronton.tabAccessoiresVelo)) {
+		} else if (estLibre(ligneFronton.tabAccessoiresVelo, 0)) {
 			ligneFronton.ajoutAccessoire(nomAccessoire, indiceBloc);
 		}
 	}
@@ -67,8 +65,16 @@ public class capteurAccessoire : MonoBehaviour {
 		return !bAPart && int.Parse(Global.tailleObjets[nomAccessoire].ToString()) / 100 + "m" == genre;
 	}
 
-	bool estLibre (string[] tabCases) {
-		return string.IsNullOrEmpty(tabCases[indiceBloc]);
+	// Vrai si aucune case de l'accessoire, poteaux qui le bornent compris (2 x largeur en mètres de part
+	// et d'autre de indiceBloc ; largeur 0 : une case), ne porte déjà un accessoire. Un poteau qui borne
+	// aussi l'accessoire voisin sert aux deux : tout autre chevauchement touche une case d'accessoire.
+	bool estLibre (string[] tabCases, int largeur) {
+		for (int i = indiceBloc - 2 * largeur; i <= indiceBloc + 2 * largeur; i++) {
+			if (tabCases[i] != null && tabCases[i].Contains("accessoire")) {
+				return false;
+			}
+		}
+		return true;
 	}
 
 	/// <summary>

@@ -23,10 +23,15 @@ public class AccessoiresClotures {
 		Outils.Demarrer();
 		Outils.Ouvrir();
 		int grilles = Compter("PalissadeHaut", "grille2m");
-		Outils.Faire("Global changeTailleAccessoireInter 2", "glisser DragAccessoirePoubelle CapteursPoubelleHaut/blocCapteur(Clone)#3", "glisser DragInsertAccessoirePortail " + Bloc2mHaut);
+		Outils.Faire("glisser DragAccessoireRackVelo " + BlocVelo, "Global changeTailleAccessoireInter 2", "glisser DragAccessoirePoubelle CapteursPoubelleHaut/blocCapteur(Clone)#3", "glisser DragInsertAccessoirePortail " + Bloc2mHaut);
 		Assert.Equal(1, Compter("PalissadeHaut", "accessoirePortail2m"));
 		Assert.Equal(1, Compter("PalissadeHaut", "accessoirePoubelle"));
+		Assert.Equal(1, Compter("FrontonDroite", "accessoireRackVelo"));
 		Assert.Equal(grilles - 1, Compter("PalissadeHaut", "grille2m"));
+		// Un portail de 3 m (cases 5 à 17) qui chevaucherait celui de 2 m (13 à 21) est refusé : rien ne change.
+		string[] cases = (string[])Outils.Comp<palissade>("PalissadeHaut").tabAccessoiresConstruction.Clone();
+		Outils.Faire("Global changeTailleAccessoireInter 3", "glisser DragInsertAccessoirePortail Capteurs3mHaut/blocCapteur(Clone)#1");
+		Assert.Equal(cases, Outils.Comp<palissade>("PalissadeHaut").tabAccessoiresConstruction);
 		try {
 			Outils.Faire("Global switchBAccessoiresEffacables true", "clic PalissadeHaut/accessoirePortail2m(Clone)");
 		} finally {
@@ -34,6 +39,7 @@ public class AccessoiresClotures {
 		}
 		Assert.Equal(0, Compter("PalissadeHaut", "accessoirePortail2m"));
 		Assert.Equal(1, Compter("PalissadeHaut", "accessoirePoubelle"));
+		Assert.Equal(1, Compter("FrontonDroite", "accessoireRackVelo"));
 		Assert.Equal(grilles, Compter("PalissadeHaut", "grille2m"));
 	}
 
@@ -81,12 +87,15 @@ public class AccessoiresClotures {
 		Assert.Equal(taille == 2 ? 1 : 0, Compter("palissadeBas", "accessoirePMR2m"));
 	}
 
-	// PMR retiré (ses cases libérées) : le banc reste, le dépassement sur la piste revient au sien.
+	// PMR retiré (ses cases libérées) : le banc et le portail de 3 m restent, à leur place ; le
+	// dépassement sur la piste revient à celui du banc.
 	[Fact]
 	public void retirerUnPMR() {
 		Outils.Demarrer();
 		Outils.Ouvrir();
-		Outils.Faire("glisser DragAccessoireBanc CapteursAssisDeboutBas/blocCapteur(Clone)#6", "glisser DragInsertAccessoirePMR Capteurs2mBas/blocCapteur(Clone)#2");
+		Outils.Faire("Global changeTailleAccessoireInter 3", "glisser DragInsertAccessoirePortail Capteurs3mBas/blocCapteur(Clone)#5", "Global changeTailleAccessoireInter 2",
+			"glisser DragAccessoireBanc CapteursAssisDeboutBas/blocCapteur(Clone)#6", "glisser DragInsertAccessoirePMR Capteurs2mBas/blocCapteur(Clone)#2");
+		Vector3 portail = Programme.Trouver("palissadeBas/accessoirePortail3m(Clone)").transform.position;
 		Assert.Equal(163, Global.accessoireDepassePisteBas);
 		try {
 			Outils.Faire("Global switchBAccessoiresEffacables true", "clic palissadeBas/accessoirePMR2m(Clone)");
@@ -95,6 +104,7 @@ public class AccessoiresClotures {
 		}
 		Assert.Equal(0, Compter("palissadeBas", "accessoirePMR2m"));
 		Assert.Equal(1, Compter("palissadeBas", "accessoireBanc"));
+		Assert.Equal(portail, Programme.Trouver("palissadeBas/accessoirePortail3m(Clone)").transform.position);
 		Assert.Equal(80, Global.accessoireDepassePisteBas);
 	}
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// Builds the track under ConteneurPiste and its lane lines under ConteneurLigne. Lengths are in
@@ -64,6 +65,8 @@ public class piste : MonoBehaviour
  	
 	protected GameObject pistei = null;
 	protected GameObject lignei = null;
+	// Chargement lancé par InitPiste, jusqu'au construirePiste qui le finit.
+	private bool bChargement = false;
 			
 	
 	// 3. démarrage des programmes
@@ -121,6 +124,13 @@ public class piste : MonoBehaviour
 	public void construirePiste()
 	{
 		
+		// Fin du chargement : les tailles, calculées par ouvrirAppli avant le retour des
+		// accessoires, sont refaites avec eux, comme à l'enregistrement.
+		if (bChargement && !Global.bRechargeUI)
+		{
+			bChargement = false;
+			GameObject.Find("FrontonDroite").GetComponent<fronton>().majInfos();
+		}
 		// Must run before any new piece is parented, otherwise the old pieces would be switched
 		// and kept along with the new ones.
 		RazPiste();
@@ -504,9 +514,9 @@ public class piste : MonoBehaviour
 	
 	/// <summary>
 	/// Appelée en dernier par accueil.ouvrirAppli, quand les côtés ont donné les tailles de la
-	/// plateforme (ou savePHP celles du projet ouvert). Avec bSuiteChargement, passe la main au
+	/// plateforme (figée : savePHP celles du projet ouvert). Avec bSuiteChargement, passe la main au
 	/// chargement (accueil.lanceSuiteOpenAccessories), qui finit par rafficherPoteauxPerso : voile
-	/// d'attente caché et construirePiste.
+	/// d'attente caché et construirePiste, qui refait ces tailles avec les accessoires revenus.
 	/// </summary>
 	public void InitPiste(bool bSuiteChargement)
 	{
@@ -514,6 +524,7 @@ public class piste : MonoBehaviour
 		RayonPisteInfo = largeurPF/2 - securiteAutourPiste;
 		if (bSuiteChargement)
 		{
+			bChargement = true;
 			scriptAccueil.lanceSuiteOpenAccessories();
 		}
 	}
@@ -528,13 +539,29 @@ public class piste : MonoBehaviour
 	
 	/// <summary>
 	/// Largeur de la plateforme (cm) et largeur réelle du terrain avec les écarts des buts (axe),
-	/// calculées par fronton.majInfos. Le rayon des demi-cercles en découle.
+	/// calculées par fronton.majInfos. Le rayon des demi-cercles en découle : palissade.majInfos l'a
+	/// lu avant, la longueur est refaite s'il change.
 	/// </summary>
 	public void changerLargeurTerrain(int largeur, int axe)
 	{
 		largeurPF = largeur;
 		largeurTerrainVraie = axe;
-		RayonPisteInfo = largeurPF/2 - securiteAutourPiste;
+		if (RayonPisteInfo != largeurPF/2 - securiteAutourPiste)
+		{
+			RayonPisteInfo = largeurPF/2 - securiteAutourPiste;
+			GameObject.Find("palissadeBas").GetComponent<palissade>().majInfos();
+		}
+	}
+	
+	/// <summary>
+	/// Fin de saisie de inputlLongueurPF et inputlLargeurPF (plateforme figée) : les mètres tapés
+	/// deviennent les tailles de la plateforme (cm), et la piste est refaite à ces tailles.
+	/// </summary>
+	public void changerTaillePF()
+	{
+		longueurPF = Mathf.RoundToInt(float.Parse(GameObject.Find("inputlLongueurPF").GetComponent<InputField>().text)*100f);
+		largeurPF = Mathf.RoundToInt(float.Parse(GameObject.Find("inputlLargeurPF").GetComponent<InputField>().text)*100f);
+		construirePiste();
 	}
 	
 	/// <summary>

@@ -35,6 +35,27 @@ public class Piste {
 			Assert.Single(actifs);
 			Assert.EndsWith("_90cm", actifs[0]);
 		}
+		// Longueur refaite dès la première reconstruction, au rayon de la nouvelle largeur : 2200/2 - 100 cm.
+		Outils.Faire("Global forcerMajLigne true");
+		Assert.Equal(45.3f, Metres("ValueLongueurPF"), 3);
+
+		// Plateforme figée : les tailles tapées (m) font la plateforme (cm).
+		Outils.Faire("Piste PFLibre false", "activeBoutons switchActivePF false", "inputlLongueurPF text 52", "inputlLargeurPF text 30", "Piste changerTaillePF");
+		Assert.Equal(5200, Outils.Comp<piste>("Piste").longueurPF);
+		Assert.Equal(3f, Programme.Trouver("PlateForme").transform.localScale.z, 3);
+	}
+
+	// Plateforme élargie par un PMR en bas : ses tailles et la piste reviennent telles qu'enregistrées.
+	[Fact]
+	public void taillesRelues() {
+		using (Projets projets = new Projets()) {
+			string code = projets.Creer();
+			Outils.Faire("Global changeTailleAccessoireInter 2", "glisser DragInsertAccessoirePMR Capteurs2mBas/blocCapteur(Clone)#2", "savePHP sauvegardeProjet");
+			projets.Rouvrir(code);
+			Assert.Equal(22.83f, Metres("ValueLargeurPF"), 3);
+			Assert.Equal(46.12f, Metres("ValueLongueurPF"), 3);
+			Assert.Equal(10.06f, Programme.Trouver("ConteneurPiste/pisteHAUT0").transform.position.z, 3);
+		}
 	}
 
 	[Theory]

@@ -24,13 +24,13 @@ public class Projets : IDisposable {
 		return Regex.Match(serveur.Boite.Last(), "^SMS \\+33612345678 : code (\\d{6})$").Groups[1].Value;
 	}
 
-	string Creer() {
+	internal string Creer() {
 		string code = Demander();
 		Outils.Faire("TextCode text " + code, "savePHP testCode true");
 		return code;
 	}
 
-	void Rouvrir(string code) {
+	internal void Rouvrir(string code) {
 		Outils.Faire("Global restartGame", "accueil ouvrirProjet", "TextCode text " + code, "savePHP testCode false", "attendre");
 	}
 

@@ -555,12 +555,15 @@ public class piste : MonoBehaviour
 	
 	/// <summary>
 	/// Fin de saisie de inputlLongueurPF et inputlLargeurPF (plateforme figée) : les mètres tapés
-	/// deviennent les tailles de la plateforme (cm), et la piste est refaite à ces tailles.
+	/// deviennent les tailles de la plateforme (cm), affichées aussitôt (valeurs et cartouches), et la
+	/// piste est refaite à ces tailles.
 	/// </summary>
 	public void changerTaillePF()
 	{
 		longueurPF = Mathf.RoundToInt(float.Parse(GameObject.Find("inputlLongueurPF").GetComponent<InputField>().text)*100f);
 		largeurPF = Mathf.RoundToInt(float.Parse(GameObject.Find("inputlLargeurPF").GetComponent<InputField>().text)*100f);
+		GameObject.Find("palissadeBas").GetComponent<palissade>().majInfos();
+		GameObject.Find("FrontonDroite").GetComponent<fronton>().majInfos();
 		construirePiste();
 	}
 	

@@ -42,6 +42,8 @@ public class Piste {
 		// Plateforme figée : les tailles tapées (m) font la plateforme (cm).
 		Outils.Faire("Piste PFLibre false", "activeBoutons switchActivePF false", "inputlLongueurPF text 52", "inputlLargeurPF text 30", "Piste changerTaillePF");
 		Assert.Equal(5200, Outils.Comp<piste>("Piste").longueurPF);
+		Assert.Equal("- 52 m", Outils.Comp<Text>("CartoucheLongueurPF").text);
+		Assert.Equal("30 m", Outils.Comp<Text>("ValueLargeurPF").text);
 		Assert.Equal(3f, Programme.Trouver("PlateForme").transform.localScale.z, 3);
 	}
 

@@ -729,8 +729,8 @@ public GameObject cameraUI;	// Variable liée à la caméra UI.
         accessoireDepassePisteBas = 0;
         hauteurCadresDefaut0 = 1;
         hauteurCadresDefaut1 = 1;
-        hauteurCadresDefaut2 = 3;
-        hauteurCadresDefaut3 = 3;
+        hauteurCadresDefaut2 = 2;
+        hauteurCadresDefaut3 = 2;
 
         bPanierBasketLateralGauche = false;
         bPanierBasketLateralDroite = false;

@@ -25,14 +25,15 @@ public class accueil : MonoBehaviour {
 	/// </summary>
 	public static int telephone;
 	/// <summary>
-	/// A longer digit string also matches, because the pattern is unanchored. testerTousChamps then
-	/// rejects it by length.
+	/// The pattern is anchored: a national leading 0 may come first, and a longer string or one with a
+	/// letter is rejected. testerTousChamps still checks the stored number's length when the country
+	/// code changes.
 	/// </summary>
-	private string phoneNumberRegex9 = "([1-7][0-9]{8})";
-	private string phoneNumberRegex8 = "([1-7][0-9]{7})";
+	private string phoneNumberRegex9 = "^0?([1-7][0-9]{8})$";
+	private string phoneNumberRegex8 = "^0?([1-7][0-9]{7})$";
 	private string phoneNumberRegex;
 	public static string ville = string.Empty;
-	private string CPRegex = "([0-9]{5})";
+	private string CPRegex = "^([0-9]{5})$";
 	public static int CodePostal;
 
 	//Var obtenues du chargement PHP depuis SQL

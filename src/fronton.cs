@@ -308,8 +308,10 @@ public class fronton : MonoBehaviour {
 			return;
 		}
 
-		// construction réelle
-		construireLigne();
+		// construction réelle, sauf si un intervalle trop petit a vidé l'armoire (CreerGrille)
+		if( tabConstruction[case50] != null ) {
+			construireLigne();
+		}
 	}
 
 	/// <summary>

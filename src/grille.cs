@@ -1096,8 +1096,8 @@ public class grille : MonoBehaviour
 	/// <summary>
 	/// Hides every ball-stop net model, then shows only the one matching this side's defaults.
 	/// Frames of 2 or less use the 45 set, with child index = net height - 2, so height 2 gives
-	/// child 0. A frame of 3 uses the 140 set, with child index = net height - 4, so height 4 gives
-	/// child 0. Nothing is shown unless both net sets exist.
+	/// child 0 and a net height below 2 shows none. A frame of 3 uses the 140 set, with child index
+	/// = net height - 4, so height 4 gives child 0. Nothing is shown unless both net sets exist.
 	/// </summary>
 	public void majPareFilet()
 	{
@@ -1139,7 +1139,7 @@ public class grille : MonoBehaviour
 						}
 						if (hauteurPareballon <= 2)
 						{
-							if (hauteurFilet > 0)
+							if (hauteurFilet > 1)
 							{
 								paref45.transform.GetChild(hauteurFilet-2).gameObject.SetActive(true);
 							}
@@ -1172,7 +1172,7 @@ public class grille : MonoBehaviour
 						}
 						if (hauteurPareballon <= 2)
 						{
-							if (hauteurFilet > 0)
+							if (hauteurFilet > 1)
 							{
 								paref45.transform.GetChild(hauteurFilet-2).gameObject.SetActive(true);
 							}
@@ -1190,7 +1190,7 @@ public class grille : MonoBehaviour
 					{
 						if (Global.hauteurCadresDefaut2 <= 2)
 						{
-							if (Global.hauteurPareBallonDefaut2 > 0)
+							if (Global.hauteurPareBallonDefaut2 > 1)
 							{
 								paref45.transform.GetChild(Global.hauteurPareBallonDefaut2-2).gameObject.SetActive(true);
 							}
@@ -1208,7 +1208,7 @@ public class grille : MonoBehaviour
 					{
 						if (Global.hauteurCadresDefaut3 <= 2)
 						{
-							if (Global.hauteurPareBallonDefaut3 > 0)
+							if (Global.hauteurPareBallonDefaut3 > 1)
 							{
 								paref45.transform.GetChild(Global.hauteurPareBallonDefaut3-2).gameObject.SetActive(true);
 							}

@@ -60,6 +60,10 @@ public class importTexture : MonoBehaviour {
         // and focal to their defaults.
         cameraMain.enabled = true;
 
+        // L'effacement des accessoires, coupé à l'ouverture, revient aussi sans fichier choisi.
+        scriptglobal.switchBAccessoiresEffacables( bActuAccessoireEffacable );
+        bActuAccessoireEffacable = false;
+
         bDejaAppliquee = false;
 
         Camera.main.fieldOfView = 45;
@@ -85,7 +89,7 @@ public class importTexture : MonoBehaviour {
                if ( !bDejaAppliquee ) {
 
                 // Accessory erasing is off while browsing, and the saved value is restored in
-                // LoadJPGPNG.
+                // LoadJPGPNG, or in FileWindowClosed when no file is chosen.
                 bActuAccessoireEffacable = Global.bAccessoiresEffacables;
                 scriptglobal.switchBAccessoiresEffacables( false );
 
@@ -168,13 +172,12 @@ public class importTexture : MonoBehaviour {
 
     public void changeHauteurCamera( float valeur ) {
 
-        // The camera drops by valeur from its current height while the target moves to valeur:
-        // camera y 10 and valeur 2 give camera 8 and target 2. Repeated calls keep lowering the
-        // camera.
+        // The camera drops by as much as the target rises to valeur: camera y 10 and target 0 with
+        // valeur 2 give camera 8 and target 2; valeur 0 then gives camera 10 and target 0 again.
         Vector3 posCible = cibleCamera.transform.position;
         Vector3 posCamera = cameraMain.transform.position;
 
-        float ht = posCamera.y - valeur;
+        float ht = posCamera.y - ( valeur - posCible.y );
       
         cameraMain.transform.position = new Vector3( posCamera.x, ht, posCamera.z );
         cibleCamera.transform.position = new Vector3( posCible.x, valeur, posCible.z );

@@ -787,7 +787,7 @@ public class palissade : MonoBehaviour
                     }
                     else
                     {
-                        if (Global.hauteurCadresDefaut0 >= 3)
+                        if ((ligneActu == 0 ? Global.hauteurCadresDefaut0 : Global.hauteurCadresDefaut1) >= 3)
                         {
                             objet.transform.GetChild(2).gameObject.SetActive(true);
                         }

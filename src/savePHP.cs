@@ -387,7 +387,7 @@ public class savePHP : MonoBehaviour {
 		}
 		// Seated and standing accessories take one slot each and are stored at their own index,
 		// with no skipping.
-		for (int i=0;i<pal.tabAccessoiresAssisDebout.Length-1;i++){
+		for (int i=0;i<pal.tabAccessoiresAssisDebout.Length;i++){
 			if (pal.tabAccessoiresAssisDebout[i] != null && pal.tabAccessoiresAssisDebout[i] != string.Empty && pal.tabAccessoiresAssisDebout[i].Contains("accessoire")){
 				int laquelle = 0;
 				if (pal == palissadeBas){
@@ -408,7 +408,7 @@ public class savePHP : MonoBehaviour {
 	/// own index.
 	/// </summary>
 	private JSONObject parcourFronton(fronton pal){
-		for (int i=0;i<pal.tabAccessoiresVelo.Length-1;i++){
+		for (int i=0;i<pal.tabAccessoiresVelo.Length;i++){
 			if (pal.tabAccessoiresVelo[i] != null && pal.tabAccessoiresVelo[i] != string.Empty && pal.tabAccessoiresVelo[i].Contains("accessoire")){
 				int laquelle = 2;
 				if (pal == frontonDroite){
@@ -504,9 +504,10 @@ public class savePHP : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Posts a project code. A reply other than "FAIL" is taken as the numeric project id. A new
-	/// project goes straight to the app. An existing one starts the reload chain: openProjet and
-	/// openPiste, then openGlobales from PostDataPiste, which finally opens the app.
+	/// Posts a project code. A reply other than "FAIL" to a request that did not fail is taken as the
+	/// numeric project id. A new project goes straight to the app. An existing one starts the reload
+	/// chain: openProjet and openPiste, then openGlobales from PostDataPiste, which finally opens the
+	/// app.
 	/// </summary>
 	IEnumerator PostDataCode(bool bNouveau) {
         // Here we are POSTing our form with our credentials
@@ -521,7 +522,7 @@ public class savePHP : MonoBehaviour {
 		WWW www = new WWW(urlEnvoyee, rawData, headers);
 		yield return www;
 		Debug.Log(www.text + " , " + urlEnvoyee);
-		if (www.text != "FAIL"){
+		if (www.error == null && www.text != "FAIL"){
 			Debug.Log(www.text);
 			accueil.id_projet = int.Parse(www.text);
 			majUI(0);
@@ -1095,11 +1096,12 @@ public class savePHP : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Sends only when the address stored by majEmail is non-empty and contains "@". The posted
-	/// address is read from inputScreenEmail. The wait panel stays up until the reply arrives.
+	/// Sends only when the address stored by majEmail is non-empty and contains "@", and an uploaded
+	/// picture's URL is known. The posted address is read from inputScreenEmail. The wait panel stays
+	/// up until the reply arrives.
 	/// </summary>
 	public void sendEmail(){
-		if (email != string.Empty && email.Contains("@")){
+		if (email != string.Empty && email.Contains("@") && !string.IsNullOrEmpty(lastScreenshotURL)){
 			urlEnvoyee = url + "sendEmail.php" ;	
 			form = new WWWForm();
 			form.AddField("email",inputScreenEmail.text);
@@ -1128,8 +1130,8 @@ public class savePHP : MonoBehaviour {
 		paneauMercidePatienter.SetActive(false);
 		Debug.Log(urlEnvoyee);
 		Debug.Log(www.text);
-		// Any reply without "ERROR" counts as sent.
-		if (www.text.Contains("ERROR")){
+		// A failed request, or a reply with "ERROR", is not counted as sent.
+		if (www.error != null || www.text.Contains("ERROR")){
 			panelMailERROR.SetActive(true);
 		} else {
 			panelMailOK.SetActive(true);

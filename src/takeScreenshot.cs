@@ -17,7 +17,7 @@ public class takeScreenshot : MonoBehaviour {
 	public int resHeight = 1200;
 
 
-    public string screenShotURL = "http://upload.example/upload_file.php";
+    public string screenShotURL = "https://upload.example/upload_file.php";
 	
 	void Start()
 	{		
@@ -78,6 +78,7 @@ public class takeScreenshot : MonoBehaviour {
             RenderTexture.active = null;
             Destroy(rt);
             byte[] bytes = screenShot.EncodeToPNG();
+            Destroy(screenShot);
             string filename = ScreenShotName(resWidth, resHeight);
 
             
@@ -116,10 +117,11 @@ public class takeScreenshot : MonoBehaviour {
         WWW wscreen = new WWW(screenShotURL, form);
         yield return wscreen;
         // The UI is restored whether or not the upload fails; only a success stores the returned
-        // text as the last screenshot URL.
+        // text as the last screenshot URL, and a failure clears it so no earlier picture stands in.
         if (wscreen.error != null)
         {
             print(wscreen.error);
+            savePHP.lastScreenshotURL = string.Empty;
         }
         else
         {

@@ -30,6 +30,9 @@ public class Demarrage {
 		Assert.Equal(Global.tabCouleur[9], Outils.Comp<majUIcouleurs>("majUIcouleurs").matGrilles.color);
 		Assert.True(Programme.Trouver("PanelAccueil").activeInHierarchy);
 		Assert.False(Programme.Trouver("BoutonsHeader").activeSelf);
+		// Cadres des frontons de 2 m comme au démarrage : leur pare-ballon de 3 m reste permis.
+		Outils.Faire("Global switchModePareBallon true");
+		Assert.True(Outils.Comp<Toggle>("ToggleHauteurPB20B").interactable && Outils.Comp<Toggle>("ToggleHauteurPB30B").interactable);
 
 		Outils.Faire("Global QuitterAppli");
 		Assert.True(Hote.Quitte);
@@ -100,8 +103,10 @@ public class Demarrage {
 	[Theory]
 	[InlineData("InputTelephone", "testerPhone", "InputRappelTel", "612345678", "61234x")]
 	[InlineData("InputTelephone", "testerPhone", "InputRappelTel", "", "12")]
+	[InlineData("InputTelephone", "testerPhone", "InputRappelTel", "612345678", "6123456789")]
 	[InlineData("InputCP", "testerCP", "InputRappelCP", "75001", "750")]
 	[InlineData("InputCP", "testerCP", "InputRappelCP", "", "ab")]
+	[InlineData("InputCP", "testerCP", "InputRappelCP", "75001", "750012")]
 	public void saisieFausseRemetLaDerniereBonne(string champ, string methode, string rappel, string bonne, string fausse) {
 		Outils.Demarrer();
 		Outils.Faire("accueil nouveauProjet");

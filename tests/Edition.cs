@@ -80,10 +80,10 @@ public class EditionClotures {
 		poteau p = Outils.Comp<poteau>(Poteau);
 		Assert.True(Ouvert("PanelE41", "MotionP4-1"));
 		Assert.Same(p, Global.poteauSelec);
-		Assert.True(Actif(Poteau + "/hauteur3/selection"));
+		Assert.True(Actif(Poteau + "/hauteur2/selection"));
 		Outils.Faire("Global doublerPoteau true");
 		Assert.True(p.bDouble);
-		Assert.True(Actif(Poteau + "/hauteur3/double"));
+		Assert.True(Actif(Poteau + "/hauteur2/double"));
 	}
 
 	// Édition des grilles, des poteaux et mode pare-ballon s'excluent : chacun défait la sélection de l'autre.
@@ -95,7 +95,7 @@ public class EditionClotures {
 		Assert.False(Actif(Grille + "/selection"));
 		Outils.Faire("clic " + Poteau, "Global switchModePareBallon true");
 		Assert.Null(Global.poteauSelec);
-		Assert.False(Actif(Poteau + "/hauteur3/selection"));
+		Assert.False(Actif(Poteau + "/hauteur2/selection"));
 	}
 
 	// Pare-ballon d'une palissade : ce côté seul, filets des grilles et du portillon, attache du poteau de
@@ -111,6 +111,10 @@ public class EditionClotures {
 		Assert.Equal("filet4m", Active("PalissadeHaut/accessoirePortail2m(Clone)/pareFilet45"));
 		Assert.Equal("attache4m", Active("PalissadeHaut/poteauBasket(Clone)/attaches"));
 		Assert.Null(Active("palissadeBas/grille2m(Clone)#2/cadre/pareFilet45"));
+		// Une hauteur de 1 m n'a pas de filet.
+		Outils.Faire("PalissadeHaut switchPareBallon 1");
+		Assert.Null(Active(Grille + "/cadre/pareFilet45"));
+		Outils.Faire("PalissadeHaut switchPareBallon 4");
 		Outils.Faire("clic " + p);
 		Assert.True(Outils.Comp<poteau>(p).bPareBallon);
 		Assert.Equal(4, Outils.Comp<poteau>(p).taille);
@@ -119,15 +123,15 @@ public class EditionClotures {
 		Assert.Equal(0, Global.hauteurPareBallonDefaut0);
 	}
 
-	// Pare-ballon d'un fronton (cadres de 3 m) : filet maille 140 au-dessus de 3 m, filet du but, poteaux du
-	// but à sa hauteur mais jamais sous le but (3 m).
+	// Pare-ballon d'un fronton aux cadres de 3 m : filet maille 140 au-dessus de 3 m, filet du but, poteaux
+	// du but à sa hauteur mais jamais sous le but (3 m).
 	[Theory]
 	[InlineData("FrontonGauche", 5)]
 	[InlineData("FrontonDroite", 6)]
 	[InlineData("FrontonGauche", 0)]
 	public void pareBallonFronton(string fronton, int hauteur) {
 		Ouvrir();
-		Outils.Faire("Global switchModePareBallon true", fronton + " switchPareBallon " + hauteur);
+		Outils.Faire(fronton + " changeHauteurGrilles 3", "Global switchModePareBallon true", fronton + " switchPareBallon " + hauteur);
 		bool gauche = fronton == "FrontonGauche";
 		Assert.Equal(new[] { hauteur, 0 }, gauche ? new[] { Global.hauteurPareBallonDefaut2, Global.hauteurPareBallonDefaut3 } : new[] { Global.hauteurPareBallonDefaut3, Global.hauteurPareBallonDefaut2 });
 		string filet = hauteur >= 4 ? "filet" + hauteur + "m" : null;

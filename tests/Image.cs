@@ -30,6 +30,11 @@ public class Images {
 			Assert.StartsWith("EMAIL a@b.fr : " + url + " ", serveur.Boite.Single());
 			Assert.True(Affichage.Actif("PanelMailOK"));
 			Assert.Contains("OpenURL " + url, Affichage.Sortie("CameraUI popUpImage"));
+			// Dépôt de l'image échoué (rien n'écoute) : l'image précédente n'est ni rouverte ni envoyée.
+			Outils.Faire("CameraUI screenShotURL http://127.0.0.1:" + Outils.PortLibre() + "/upload_file.php", "PanelMailOK SetActive false", "screenshot takeScreenshot");
+			Assert.DoesNotContain(url, Affichage.Sortie("CameraUI popUpImage", "savePHP sendEmail"));
+			Assert.True(Affichage.Actif("PanelMailERROR"));
+			Assert.Single(serveur.Boite);
 		} finally {
 			serveur.Arreter();
 		}
@@ -102,12 +107,17 @@ public class Images {
 			// Un second clic efface la photo.
 			Outils.Faire("importTexture openBrowser");
 			Assert.Same(Outils.Comp<importTexture>("importTexture").pixelBleu, fond.sprite);
-			// Fenêtre fermée sans choix : la caméra revient.
-			Outils.Faire("importTexture openBrowser", "CameraUI fieldOfView 60", "UniFileBrowser fermerFenetre");
-			Assert.True(orbite.enabled);
+			// Hauteur de la caméra remise à zéro : elle revient à sa hauteur de départ.
+			float hauteur = orbite.transform.position.y;
+			Outils.Faire("importTexture changeHauteurCamera 2", "importTexture changeHauteurCamera 3", "importTexture changeHauteurCamera 0");
+			Assert.Equal(hauteur, orbite.transform.position.y);
+			// Fenêtre fermée sans choix : la caméra et l'effacement des accessoires reviennent.
+			Outils.Faire("Global switchBAccessoiresEffacables true", "importTexture openBrowser", "CameraUI fieldOfView 60", "UniFileBrowser fermerFenetre");
+			Assert.True(orbite.enabled && Global.bAccessoiresEffacables);
 			Assert.Equal(45f, Camera.main.fieldOfView);
 		} finally {
 			Global.bAdmin = false;
+			Global.bAccessoiresEffacables = false;
 			Directory.Delete(Path.GetDirectoryName(fichier), true);
 		}
 	}

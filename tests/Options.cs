@@ -37,6 +37,11 @@ public class OptionsClotures {
 		Outils.Faire("PalissadeHaut switchBVolley false", "PalissadeHaut switchBButBresilienGauche true");
 		Assert.All(Palissades, l => Assert.Equal(new[] { 0, 1 }, new[] { Compter(l, "poteauVolley"), Compter(l, "butBresilien1m") }));
 		Assert.False(Programme.Trouver("FiletVolley").activeSelf);
+		// Terrain de 4,50 m sans angles : aucun cadre ne tient dans les 2 cases entre poteau d'about et
+		// poteau de but, les frontons sont vidés.
+		piste.largeurTerrain = 450;
+		Outils.Faire("PalissadeHaut changeTypeAngle 0");
+		Assert.Equal(0, Programme.Trouver("FrontonGauche").transform.childCount + Programme.Trouver("FrontonDroite").transform.childCount);
 	}
 
 	// La largeur choisit le modèle (100 : 1m, 200 : 2m, autre : 1m1), posé du côté choisi.
@@ -91,7 +96,7 @@ public class OptionsClotures {
 		Assert.Equal(attendus, Pieces("palissadeBas").Where(n => n.Contains("Angle")));
 	}
 
-	// Angles dans le fronton : ils passent sur la couche des frontons et prennent la hauteur des frontons (3 m).
+	// Angles dans le fronton : ils passent sur la couche des frontons et prennent la hauteur des frontons (2 m).
 	[Fact]
 	public void anglesDansPalissadeOuFronton() {
 		Ouvrir();
@@ -99,7 +104,7 @@ public class OptionsClotures {
 			Outils.Faire("Global switchGrilleAnglePalissade false");
 			GameObject angle = Programme.Trouver("PalissadeHaut/grilleAngleDroit(Clone)");
 			Assert.Equal(LayerMask.NameToLayer("Frontons"), angle.layer);
-			Assert.Equal(3, angle.GetComponentInChildren<grille>().taille);
+			Assert.Equal(2, angle.GetComponentInChildren<grille>().taille);
 			Outils.Faire("Global switchGrilleAnglePalissade true");
 			angle = Programme.Trouver("PalissadeHaut/grilleAngleDroit(Clone)");
 			Assert.Equal(LayerMask.NameToLayer("Palissades"), angle.layer);

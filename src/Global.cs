@@ -618,18 +618,18 @@ public GameObject cameraUI;	// Variable liée à la caméra UI.
             // "ToggleHauteurPB20B".
             for (int palIndex = 0; palIndex < 4; palIndex++)
             {
-                Toggle hauteurBPToggle3m = GameObject.Find("ToggleHauteurPB" + palIndex + "0B").GetComponent<Toggle>();
+                Toggle toggleHauteurPB3m = GameObject.Find("ToggleHauteurPB" + palIndex + "0B").GetComponent<Toggle>();
                 // The 3 m option is greyed out and made non-interactable whenever that side
                 // already has a height-3 frame, either by default or on a level-1 grille.
                 if (CheckGrille3m(palIndex))
                 {
-                    hauteurBPToggle3m.interactable = false;
-                    hauteurBPToggle3m.GetComponentInChildren<Text>().color = new Color(0.706f, 0.706f, 0.706f, 1);
+                    toggleHauteurPB3m.interactable = false;
+                    toggleHauteurPB3m.GetComponentInChildren<Text>().color = new Color(0.706f, 0.706f, 0.706f, 1);
                 }
                 else
                 {
-                    hauteurBPToggle3m.interactable = true;
-                    hauteurBPToggle3m.GetComponentInChildren<Text>().color = new Color(1, 1, 1, 1);
+                    toggleHauteurPB3m.interactable = true;
+                    toggleHauteurPB3m.GetComponentInChildren<Text>().color = new Color(1, 1, 1, 1);
                 }
             }
         }

@@ -38,9 +38,9 @@ public class accueil : MonoBehaviour {
 
 	//Var obtenues du chargement PHP depuis SQL
 	public static int id_projet;
-	public ArrayList resultat = new ArrayList();
-	public ArrayList resultat2 = new ArrayList();
-	public ArrayList resultat3 = new ArrayList();
+	public ArrayList resultatGrilles = new ArrayList();
+	public ArrayList resultatPoteaux = new ArrayList();
+	public ArrayList resultatAccessoires = new ArrayList();
 
 	//Var composants UI
 	public GameObject boutonValiderInfos;
@@ -104,8 +104,8 @@ public class accueil : MonoBehaviour {
 	}
 
 	public void testerPhone( string tel ) {
-		Match resultString = Regex.Match (tel, phoneNumberRegex);
-		if ( resultString.Success ) {
+		Match correspondance = Regex.Match (tel, phoneNumberRegex);
+		if ( correspondance.Success ) {
 			telephone = int.Parse(tel);
 		} else {
 			// An invalid entry puts back the last accepted number, or clears both phone fields if
@@ -163,8 +163,8 @@ public class accueil : MonoBehaviour {
 
 	public void testerCP( string cp ) {
 		// Leading zeros are dropped: "01000" is kept and shown as 1000.
-		Match resultString = Regex.Match (cp, CPRegex);
-		if ( resultString.Success ) {
+		Match correspondance = Regex.Match (cp, CPRegex);
+		if ( correspondance.Success ) {
 			CodePostal = int.Parse(cp);
 		} else {
 			if ( CodePostal != 0 ) {
@@ -287,7 +287,7 @@ public class accueil : MonoBehaviour {
 	public void rafficherGrillesPerso() {
 		// Each entry must be an int[]. Index 1 picks palissadeHaut, palissadeBas, frontonGauche or
 		// frontonDroite for 0 to 3, and other values are skipped.
-		foreach (int[] tableau in resultat ) {
+		foreach (int[] tableau in resultatGrilles ) {
 			switch (tableau[1])
 			{		
 			case 0:
@@ -314,7 +314,7 @@ public class accueil : MonoBehaviour {
 
 
 	public void rafficherPoteauxPerso() {
-		foreach (int[] tableau in resultat2 ) {
+		foreach (int[] tableau in resultatPoteaux ) {
 			// Same side codes, read from index 2.
 			switch (tableau[2])
 			{		
@@ -357,7 +357,7 @@ public class accueil : MonoBehaviour {
 		
         // [0] is passed as is, [1] is parsed as int, and [2] is the side code as a string. Codes
         // "0" and "1" are added first.
-        foreach (string[] accessoire in resultat3)
+        foreach (string[] accessoire in resultatAccessoires)
         {            
 			switch (accessoire[2])
             {
@@ -375,13 +375,13 @@ public class accueil : MonoBehaviour {
 				break;
             }
         }
-        foreach (string[] accessoireAmoktot in toRemove)
+        foreach (string[] accessoireARetirer in toRemove)
         {
-            resultat3.Remove(accessoireAmoktot);
+            resultatAccessoires.Remove(accessoireARetirer);
         }
 
-        // Only codes "2" and "3" are added here. Any other codes stay in resultat3.
-        foreach (string[] accessoire in resultat3)
+        // Only codes "2" and "3" are added here. Any other codes stay in resultatAccessoires.
+        foreach (string[] accessoire in resultatAccessoires)
         {
 			switch (accessoire[2])
 			{

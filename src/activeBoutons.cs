@@ -19,24 +19,24 @@ public class activeBoutons : MonoBehaviour {
 	}
 
 	public void switchActivePF( bool bEtat ) {
-		Color activeColor = new Color(1f,1f,1f,1f);
-		Color desactiveColor = new Color(0.784f,0.784f,0.784f,0.5f);
+		Color couleurTextesPF = new Color(1f,1f,1f,1f);
+		Color couleurTexteQuartOuDemi = new Color(0.784f,0.784f,0.784f,0.5f);
 
 		// True greys the PF labels (0.784 grey, half alpha) and sets texteQuartOuDemi white, and
 		// false swaps the two colours.
 		if ( bEtat ) {
-			activeColor = new Color(0.784f,0.784f,0.784f,0.5f);
-			desactiveColor = new Color(1f,1f,1f,1f);
+			couleurTextesPF = new Color(0.784f,0.784f,0.784f,0.5f);
+			couleurTexteQuartOuDemi = new Color(1f,1f,1f,1f);
 		}
 
-		textePF.color = activeColor;
-		texteLongueurPF.color = activeColor;
-		texteLargeurPF.color = activeColor;
+		textePF.color = couleurTextesPF;
+		texteLongueurPF.color = couleurTextesPF;
+		texteLargeurPF.color = couleurTextesPF;
 
-		texteLongueurPFm.color = activeColor;
-		texteLargeurPFm.color = activeColor;
+		texteLongueurPFm.color = couleurTextesPF;
+		texteLargeurPFm.color = couleurTextesPF;
 
-		texteQuartOuDemi.color = desactiveColor;
+		texteQuartOuDemi.color = couleurTexteQuartOuDemi;
 
 		// The toggles follow bEtat and the inputs follow its opposite, so the two are never
 		// editable together.

@@ -78,7 +78,7 @@ public class decompteAccessoires : MonoBehaviour {
 	private int hauteurMinimumPalissadeHaut = 3;
 	private int hauteurMinimumPalissadeBas = 3;
 	private int hauteurMinimumFrontonGauche = 3;
-	private int hauteurMinimumFrontoneDroite = 3;
+	private int hauteurMinimumFrontonDroite = 3;
 
 	public CanvasGroup ContainerAlerte;
 	public GameObject panelAlerte;
@@ -142,7 +142,7 @@ public class decompteAccessoires : MonoBehaviour {
 		hauteurMinimumPalissadeHaut = 3;
 		hauteurMinimumPalissadeBas = 3;
 		hauteurMinimumFrontonGauche = 3;
-		hauteurMinimumFrontoneDroite = 3;
+		hauteurMinimumFrontonDroite = 3;
 	}
 
 	public void DecomptePalissades(){
@@ -227,8 +227,8 @@ public class decompteAccessoires : MonoBehaviour {
 							}
 							break;
 						case 3:
-							if(unCadre.taille < hauteurMinimumFrontoneDroite){
-								hauteurMinimumFrontoneDroite = unCadre.taille;
+							if(unCadre.taille < hauteurMinimumFrontonDroite){
+								hauteurMinimumFrontonDroite = unCadre.taille;
 							}
 							break;
 						}
@@ -262,7 +262,7 @@ public class decompteAccessoires : MonoBehaviour {
 							if(aDesEntretoises){
 
 								bool aFilet140 = true;
-								int palissadeT = 0;
+								int deltaHauteurPB = 0;
 
 								// Filet 140
 								if(unCadre.taille < 3){
@@ -273,10 +273,10 @@ public class decompteAccessoires : MonoBehaviour {
 								if(Global.bAnglesDansPalissade){
 									switch(unCadre.palissadeFronton){
 									case 0:
-										palissadeT = Global.hauteurPareBallonDefaut0 - unCadre.taille;
+										deltaHauteurPB = Global.hauteurPareBallonDefaut0 - unCadre.taille;
 										break;
 									case 1:
-										palissadeT = Global.hauteurPareBallonDefaut1 - unCadre.taille;
+										deltaHauteurPB = Global.hauteurPareBallonDefaut1 - unCadre.taille;
 										break;
 									}
 
@@ -288,19 +288,19 @@ public class decompteAccessoires : MonoBehaviour {
 										if(unCadre.indice > 6){
 											hauteurPB = Global.hauteurPareBallonDefaut3;
 										}
-										palissadeT = hauteurPB - unCadre.taille;
+										deltaHauteurPB = hauteurPB - unCadre.taille;
 										break;
 									case 1:
 										if(unCadre.indice > 6){
 											hauteurPB = Global.hauteurPareBallonDefaut3;
 										}
-										palissadeT = hauteurPB - unCadre.taille;
+										deltaHauteurPB = hauteurPB - unCadre.taille;
 										break;
 									}
 								}
 
-								if(palissadeT > 0){
-									ajoutSurfaceFiletAngle45(aFilet140, palissadeT);
+								if(deltaHauteurPB > 0){
+									ajoutSurfaceFiletAngle45(aFilet140, deltaHauteurPB);
 								}
 
 							}
@@ -630,7 +630,7 @@ public class decompteAccessoires : MonoBehaviour {
 			}
 			indicesEntretoisesPalissadeDroite.Sort();
 			ajouteEntretoise(indicesEntretoisesPalissadeDroite);
-			calculeSurfaceFilet(indicesEntretoisesPalissadeDroite, hauteurMinimumFrontoneDroite, Global.hauteurPareBallonDefaut3);
+			calculeSurfaceFilet(indicesEntretoisesPalissadeDroite, hauteurMinimumFrontonDroite, Global.hauteurPareBallonDefaut3);
 		}
 
 	}
@@ -694,19 +694,19 @@ public class decompteAccessoires : MonoBehaviour {
 		if(ligne.Count > 1 && hauteurPB > 0){
 			// The net covers only the height above the shortest frame, so a line whose frames
 			// reach the pare-ballon height adds no net.
-			int hauteurPareBallon = hauteurPB - hauteurMinimum;
-			if(hauteurPareBallon > 0){
+			int hauteurFilet = hauteurPB - hauteurMinimum;
+			if(hauteurFilet > 0){
 				Debug.Log("HAUTEUR MINIMUM " + hauteurMinimum);
 				// Net length runs from the first to the last pare-ballon post of the line, so the
 				// list must be sorted first; with indices 2 and 26 the length is 6 m, and a 2 m
 				// net height gives 12 m².
-				float taillePoteaux = (ligne[ligne.Count -1]-ligne[0])/4f;
+				float longueurFilet = (ligne[ligne.Count -1]-ligne[0])/4f;
 				// The line's shortest first-level frame picks the mesh: 3 m frames take mesh 140,
 				// anything lower takes mesh 45.
 				if(hauteurMinimum > 2){
-					surfaceFilet140 += taillePoteaux * hauteurPareBallon;
+					surfaceFilet140 += longueurFilet * hauteurFilet;
 				}else{
-					surfaceFilet45 += taillePoteaux * hauteurPareBallon;
+					surfaceFilet45 += longueurFilet * hauteurFilet;
 				}
 			}
 		}
@@ -878,42 +878,42 @@ public class decompteAccessoires : MonoBehaviour {
 			sr.WriteLine(";95774;;6m; {0}", nbEntretoises[10]);
 		}
 
-		int [] cadre1acier = new int[3];
-		int [] cadre1galva = nbCadresAcier;
+		int [] cadresGalvaBrut = new int[3];
+		int [] cadresGalvaPoudre = nbCadresAcier;
 
 		// Colour index 9 sends the steel frames to the raw galvanised lines; any other colour
 		// sends them to the powder-coated lines.
 		if(scriptCouleurs.indiceCouleurGrilles == 9){ //gcb
-			cadre1acier = nbCadresAcier;
-			cadre1galva = new int[3];
+			cadresGalvaBrut = nbCadresAcier;
+			cadresGalvaPoudre = new int[3];
 		}
 		sr.WriteLine("Cadres acier barreaudés galva brut");
-		sr.WriteLine(";95740;;1m; {0}", cadre1acier[0]);
-		sr.WriteLine(";95741;;1m50; {0}", cadre1acier[1]);
-		sr.WriteLine(";95742;;2m; {0}", cadre1acier[2]);
+		sr.WriteLine(";95740;;1m; {0}", cadresGalvaBrut[0]);
+		sr.WriteLine(";95741;;1m50; {0}", cadresGalvaBrut[1]);
+		sr.WriteLine(";95742;;2m; {0}", cadresGalvaBrut[2]);
 		
 		sr.WriteLine("Cadres acier barreaudés galva poudre");
-		sr.WriteLine(";95740;GP;1m; {0}", cadre1galva[0]);
-		sr.WriteLine(";95741;GP;1m50; {0}", cadre1galva[1]);
-		sr.WriteLine(";95742;GP;2m; {0}", cadre1galva[2]);
+		sr.WriteLine(";95740;GP;1m; {0}", cadresGalvaPoudre[0]);
+		sr.WriteLine(";95741;GP;1m50; {0}", cadresGalvaPoudre[1]);
+		sr.WriteLine(";95742;GP;2m; {0}", cadresGalvaPoudre[2]);
 
-		int [] cadre1Bois = nbCadresBois;
-		int [] cadre1BoisAutre = new int[3];
+		int [] cadresBoisPin = nbCadresBois;
+		int [] cadresBoisExotique = new int[3];
 
 		// Wood colour index 1 moves the wood frames from the pine lines to the exotic wood lines.
 		if(scriptCouleurs.indiceCouleurBois == 1){
-			cadre1BoisAutre = nbCadresBois;
-			cadre1Bois = new int[3];
+			cadresBoisExotique = nbCadresBois;
+			cadresBoisPin = new int[3];
 		}
 		sr.WriteLine("Cadres acier/bois pin classe IV");
-		sr.WriteLine(";95750;PIN;1m; {0}", cadre1Bois[0]);
-		sr.WriteLine(";95751;PIN;1m50; {0}", cadre1Bois[1]);
-		sr.WriteLine(";95752;PIN;2m; {0}", cadre1Bois[2]);
+		sr.WriteLine(";95750;PIN;1m; {0}", cadresBoisPin[0]);
+		sr.WriteLine(";95751;PIN;1m50; {0}", cadresBoisPin[1]);
+		sr.WriteLine(";95752;PIN;2m; {0}", cadresBoisPin[2]);
 
 		sr.WriteLine("Cadres acier/bois exotique");
-		sr.WriteLine(";95750;;1m; {0}", cadre1BoisAutre[0]);
-		sr.WriteLine(";95751;;1m50; {0}", cadre1BoisAutre[1]);
-		sr.WriteLine(";95752;;2m; {0}", cadre1BoisAutre[2]);
+		sr.WriteLine(";95750;;1m; {0}", cadresBoisExotique[0]);
+		sr.WriteLine(";95751;;1m50; {0}", cadresBoisExotique[1]);
+		sr.WriteLine(";95752;;2m; {0}", cadresBoisExotique[2]);
 
 		sr.WriteLine("Cadres acier/plastique recyclé");
 		sr.WriteLine(";95754;;1m; {0}", nbCadresPlastique[0]);

@@ -71,8 +71,8 @@ public class fronton : MonoBehaviour {
 			if( Global.angleType == 1 ){
 				refObjet="grilleAngleRond";
 			}
-			int angleROND_DROIT_SIZE = int.Parse(Global.tailleObjets[refObjet].ToString());
-			largeur -= 2*(angleROND_DROIT_SIZE-100);
+			int tailleAngle = int.Parse(Global.tailleObjets[refObjet].ToString());
+			largeur -= 2*(tailleAngle-100);
 		}
 
 		largeur-=10; // 0.05 de marge de chaque côté
@@ -510,7 +510,7 @@ public class fronton : MonoBehaviour {
 				if( lastTypeObj != tabConstruction[pos] ) {
 					lastTypeObj=tabConstruction[pos];
 					// tailleObjets is in cm, so this converts it to metres.
-					float profondeurObjet = int.Parse(Global.tailleObjets[tabConstruction[pos]].ToString()) * 0.01f;
+					float tailleObjet = int.Parse(Global.tailleObjets[tabConstruction[pos]].ToString()) * 0.01f;
 
 					// Each piece is placed at -posObjets, meaning right after the panels already
 					// laid.
@@ -560,7 +560,7 @@ public class fronton : MonoBehaviour {
 					}
 					
 					if( tabConstruction[pos].Contains("poteau") == false ) {
-						float lalargeurTex = profondeurObjet;
+						float lalargeurTex = tailleObjet;
 						
 						// Only panels and the goal move the cursor forward; posts take no length.
 						// If the total goes past the rounded width plus 50 cm, the layout is wrong
@@ -708,12 +708,12 @@ public class fronton : MonoBehaviour {
 
 		if( Global.bRechargeUI == false ) {
 			// maj InfosLargeur
-			float anglesDroits = 0f;
+			float tailleAngles = 0f;
 			if( Global.angleType == 1 ) {
-				anglesDroits = 2*(int.Parse(Global.tailleObjets["grilleAngleRond"].ToString())/100f);
+				tailleAngles = 2*(int.Parse(Global.tailleObjets["grilleAngleRond"].ToString())/100f);
 			}
 			else if( Global.angleType == 2 ) {
-				anglesDroits = 2*(int.Parse(Global.tailleObjets["grilleAngleDroit"].ToString())/100f);
+				tailleAngles = 2*(int.Parse(Global.tailleObjets["grilleAngleDroit"].ToString())/100f);
 			}
 
 			// det max jutqu'au plus loin entre tables diverses de part et d'autre du terrain, que ce soit buts bresilien ou accessoires
@@ -750,11 +750,11 @@ public class fronton : MonoBehaviour {
 			valSafetyGapsHaut = Mathf.Max(Global.accessoireDepassePisteHaut, safetyGaps);
 			valSafetyGapsBas = Mathf.Max(Global.accessoireDepassePisteBas, safetyGaps);
 			
-			float valTotalLargeur = posObjets + anglesDroits + (valSafetyGapsHaut + valSafetyGapsBas)/100f;
-			float valTerrainLargeur = posObjets+anglesDroits;
+			float valTotalLargeur = posObjets + tailleAngles + (valSafetyGapsHaut + valSafetyGapsBas)/100f;
+			float valTerrainLargeur = posObjets+tailleAngles;
 			
 			// pour les vélo : position relative
-			int relativeAxisCyclodrome = Mathf.RoundToInt((posObjets+anglesDroits)*100);
+			int relativeAxisCyclodrome = Mathf.RoundToInt((posObjets+tailleAngles)*100);
 			relativeAxisCyclodrome += safetyGaps*2; // on récupère l'écart secu
 			
 			GameObject.Find("ValueLargeur").GetComponent<Text>().text = valTerrainLargeur + " m";
@@ -780,9 +780,9 @@ public class fronton : MonoBehaviour {
 					valLargeurPF.GetComponent<Text>().text = string.Empty + valTotalLargeur + " m";
 				}
 				
-				GameObject cartouchlvalLargeurPF = GameObject.Find("CartoucheLargeurPF");
-				if( cartouchlvalLargeurPF != null ) {
-					cartouchlvalLargeurPF.GetComponent<Text>().text = "- " + valTotalLargeur + " m";
+				GameObject cartoucheLargeurPF = GameObject.Find("CartoucheLargeurPF");
+				if( cartoucheLargeurPF != null ) {
+					cartoucheLargeurPF.GetComponent<Text>().text = "- " + valTotalLargeur + " m";
 				}
 
 				laPiste.changerLargeurTerrain(Mathf.RoundToInt(valTotalLargeur*100f), relativeAxisCyclodrome);
@@ -797,9 +797,9 @@ public class fronton : MonoBehaviour {
 					valLargeurPF.GetComponent<Text>().text = string.Empty + valTxt + " m";
 				}
 				
-				GameObject cartouchlvalLargeurPF = GameObject.Find("CartoucheLargeurPF");
-				if( cartouchlvalLargeurPF != null ) {
-					cartouchlvalLargeurPF.GetComponent<Text>().text = "- " + valTxt + " m";
+				GameObject cartoucheLargeurPF = GameObject.Find("CartoucheLargeurPF");
+				if( cartoucheLargeurPF != null ) {
+					cartoucheLargeurPF.GetComponent<Text>().text = "- " + valTxt + " m";
 				}
 
 				laPiste.largeurTerrainVraie = relativeAxisCyclodrome;
@@ -973,15 +973,15 @@ public class fronton : MonoBehaviour {
 				// Side strips are placed at world x, then their local z is cleared so they stay
 				// centred on the ground along the wall.
 				Terrain0.transform.GetChild(0).position = new Vector3(-(palissadeRef.GetComponent<palissade>().posObjets-1.1f)/2f, 0, 0);
-				Vector3 valJusePos = Terrain0.transform.GetChild(0).localPosition;
-				Terrain0.transform.GetChild(0).localPosition = new Vector3(valJusePos.x,valJusePos.y,0);
+				Vector3 posLocale = Terrain0.transform.GetChild(0).localPosition;
+				Terrain0.transform.GetChild(0).localPosition = new Vector3(posLocale.x,posLocale.y,0);
 				
 				Terrain0.transform.GetChild(1).localScale = new Vector3(10f*(palissadeRef.GetComponent<palissade>().posObjets-2.1f+rajoutORI), 0.1f, 10f*(posObjets+2f));
 				
 				Terrain0.transform.GetChild(2).localScale = new Vector3(100f*(0.1f+rajoutLONG), 0.1f, 10*posObjets);
 				Terrain0.transform.GetChild(2).position = new Vector3((palissadeRef.GetComponent<palissade>().posObjets-1.1f)/2, 0, 0);
-				valJusePos = Terrain0.transform.GetChild(2).localPosition;
-				Terrain0.transform.GetChild(2).localPosition = new Vector3(valJusePos.x,valJusePos.y,0);
+				posLocale = Terrain0.transform.GetChild(2).localPosition;
+				Terrain0.transform.GetChild(2).localPosition = new Vector3(posLocale.x,posLocale.y,0);
 			}
 			
 			majLignesTerrain();
@@ -1063,16 +1063,16 @@ public class fronton : MonoBehaviour {
 			}
 		}
 
-		int signe=-90;
+		int angleY=-90;
 		if( ligneActu == 2) {
-			signe=90;
+			angleY=90;
 		}
-		GameObject GrilleAccess = (GameObject)Instantiate(Resources.Load("objets/"+nomAccessoire), new Vector3(0f, 0f, -posZ), Quaternion.Euler(-90f, signe, 0));
-		Global.ChangeLayers(GrilleAccess, "Frontons");
-		GrilleAccess.transform.parent=gameObject.transform;
-		GrilleAccess.transform.localPosition =  new Vector3(-0.8f+(ligneActu-2)*1.6f, 0, posZ);
-		GrilleAccess.GetComponent<accessoires>().indicePos = position;
-		GrilleAccess.GetComponent<accessoires>().nomAccessoire=nomAccessoire;
+		GameObject objetAccessoire = (GameObject)Instantiate(Resources.Load("objets/"+nomAccessoire), new Vector3(0f, 0f, -posZ), Quaternion.Euler(-90f, angleY, 0));
+		Global.ChangeLayers(objetAccessoire, "Frontons");
+		objetAccessoire.transform.parent=gameObject.transform;
+		objetAccessoire.transform.localPosition =  new Vector3(-0.8f+(ligneActu-2)*1.6f, 0, posZ);
+		objetAccessoire.GetComponent<accessoires>().indicePos = position;
+		objetAccessoire.GetComponent<accessoires>().nomAccessoire=nomAccessoire;
 		
 		tabAccessoiresVelo[position] = nomAccessoire;
 	}
@@ -1101,9 +1101,9 @@ public class fronton : MonoBehaviour {
 			if( tabAccessoiresVelo[i] == null || tabAccessoiresVelo[i] == string.Empty ) {
 				if( tabConstruction[i] != null && tabConstruction[i].Contains("poteau") == true
 				   && tabConstruction[i-1] != null && tabConstruction[i-1].Contains("but") == false && tabConstruction[i+1].Contains("but") == false) {
-					float positionZ=0.8f;
+					float decalageX=0.8f;
 					if( ligneActu == 3 ) {
-						positionZ = -0.8f;
+						decalageX = -0.8f;
 					}
 
 					float delAngInDroit=0;
@@ -1117,12 +1117,12 @@ public class fronton : MonoBehaviour {
 					// The first position assumes 0.25 m per cell. It is then replaced by the
 					// matching post's position below, and stays at the origin if no post has that
 					// index.
-					GameObject blocCapteurPoubelle = (GameObject)Instantiate(Resources.Load("objets/blocCapteur"), new Vector3(positionX-positionZ, 0, i*0.25f-0.25f-delAngInDroit-posObjets/2), Quaternion.Euler(0,90,0));
+					GameObject blocCapteurPoubelle = (GameObject)Instantiate(Resources.Load("objets/blocCapteur"), new Vector3(positionX-decalageX, 0, i*0.25f-0.25f-delAngInDroit-posObjets/2), Quaternion.Euler(0,90,0));
 					blocCapteurPoubelle.GetComponentInChildren<capteurAccessoire>().indiceBloc=i;
 					blocCapteurPoubelle.transform.parent=ConteneurCapteursPoubelle.transform;
 					Global.ChangeLayers(blocCapteurPoubelle, "Frontons");
 
-					GameObject blocCapteurVelo = (GameObject)Instantiate(Resources.Load("objets/blocCapteur"), new Vector3(positionX-positionZ, 0, i*0.25f-0.25f-delAngInDroit-posObjets/2), Quaternion.Euler(0,90,0));
+					GameObject blocCapteurVelo = (GameObject)Instantiate(Resources.Load("objets/blocCapteur"), new Vector3(positionX-decalageX, 0, i*0.25f-0.25f-delAngInDroit-posObjets/2), Quaternion.Euler(0,90,0));
 					blocCapteurVelo.GetComponentInChildren<capteurAccessoire>().indiceBloc=i;
 					blocCapteurVelo.transform.parent=ConteneurCapteursVelo.transform;
 					Global.ChangeLayers(blocCapteurVelo, "Frontons");
@@ -1134,8 +1134,8 @@ public class fronton : MonoBehaviour {
 							posPoteau = p.transform.position;
 						}
 					}
-					blocCapteurPoubelle.transform.localPosition = new Vector3(posPoteau.x-positionZ, 0, posPoteau.z);
-					blocCapteurVelo.transform.localPosition = new Vector3(posPoteau.x-positionZ, 0, posPoteau.z);
+					blocCapteurPoubelle.transform.localPosition = new Vector3(posPoteau.x-decalageX, 0, posPoteau.z);
+					blocCapteurVelo.transform.localPosition = new Vector3(posPoteau.x-decalageX, 0, posPoteau.z);
 				}
 			}
 		}
@@ -1258,15 +1258,15 @@ public class fronton : MonoBehaviour {
 			else {
 				Global.hauteurPareBallonDefaut3=hauteurPareBallon;
 				
-				Toggle hH32=GameObject.Find("ToggleHauteurGrilles32").GetComponent<Toggle>(); 
+				Toggle hT32=GameObject.Find("ToggleHauteurGrilles32").GetComponent<Toggle>(); 
 				
 				if( hauteurPareBallon == 2 ) {
-					hH32.interactable=false;
-					hH32.GetComponentInChildren<Text>().color = new Color(180f/255f, 180f/255f, 180f/255f);
+					hT32.interactable=false;
+					hT32.GetComponentInChildren<Text>().color = new Color(180f/255f, 180f/255f, 180f/255f);
 				}
 				else {
-					hH32.interactable=true;
-					hH32.GetComponentInChildren<Text>().color = new Color(255f/255f, 255f/255f, 255f/255f);
+					hT32.interactable=true;
+					hT32.GetComponentInChildren<Text>().color = new Color(255f/255f, 255f/255f, 255f/255f);
 				}
 			}
 			

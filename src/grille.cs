@@ -92,7 +92,7 @@ public class grille : MonoBehaviour
     /// </summary>
     public void initGrille(bool bChangeHauteur)
     {
-        int hauteurPareballon;
+        int hauteurCadres;
         if (palissadeFronton == 0)
         {
             paliFrontonObjet = GameObject.Find("PalissadeHaut");
@@ -100,74 +100,74 @@ public class grille : MonoBehaviour
             {
                 if (iDernierPremier == -1)
                 {
-                    hauteurPareballon = Global.hauteurCadresDefaut2;
+                    hauteurCadres = Global.hauteurCadresDefaut2;
                 }
                 else
                 {
-                    hauteurPareballon = Global.hauteurCadresDefaut3;
+                    hauteurCadres = Global.hauteurCadresDefaut3;
                 }
             }
             else
             {
-                hauteurPareballon = Global.hauteurCadresDefaut0;
+                hauteurCadres = Global.hauteurCadresDefaut0;
             }
         }
         else if (palissadeFronton == 1)
         {
             paliFrontonObjet = GameObject.Find("palissadeBas");
-            hauteurPareballon = Global.hauteurCadresDefaut1;
+            hauteurCadres = Global.hauteurCadresDefaut1;
             if (bAngle && !Global.bAnglesDansPalissade)
             {
                 if (iDernierPremier == -1)
                 {
-                    hauteurPareballon = Global.hauteurCadresDefaut2;
+                    hauteurCadres = Global.hauteurCadresDefaut2;
                 }
                 else
                 {
-                    hauteurPareballon = Global.hauteurCadresDefaut3;
+                    hauteurCadres = Global.hauteurCadresDefaut3;
                 }
             }
         }
         else if (palissadeFronton == 2)
         {
             paliFrontonObjet = GameObject.Find("FrontonGauche");
-            hauteurPareballon = Global.hauteurCadresDefaut2;
+            hauteurCadres = Global.hauteurCadresDefaut2;
             if (bAngle && !Global.bAnglesDansPalissade)
             {
                 if (iDernierPremier == -1)
                 {
-                    hauteurPareballon = Global.hauteurCadresDefaut0;
+                    hauteurCadres = Global.hauteurCadresDefaut0;
                 }
                 else
                 {
-                    hauteurPareballon = Global.hauteurCadresDefaut1;
+                    hauteurCadres = Global.hauteurCadresDefaut1;
                 }
             }
         }
         else if (palissadeFronton == 3)
         {
             paliFrontonObjet = GameObject.Find("FrontonDroite");
-            hauteurPareballon = Global.hauteurCadresDefaut3;
+            hauteurCadres = Global.hauteurCadresDefaut3;
             if (bAngle && !Global.bAnglesDansPalissade)
             {
                 if (iDernierPremier == -1)
                 {
-                    hauteurPareballon = Global.hauteurCadresDefaut0;
+                    hauteurCadres = Global.hauteurCadresDefaut0;
                 }
                 else
                 {
-                    hauteurPareballon = Global.hauteurCadresDefaut1;
+                    hauteurCadres = Global.hauteurCadresDefaut1;
                 }
             }
         }
         else
         {
-            hauteurPareballon = Global.hauteurCadresDefaut0;
+            hauteurCadres = Global.hauteurCadresDefaut0;
         }
 				
         if (bChangeHauteur && niveau == 1)
         {
-            changeHauteur(hauteurPareballon, true);
+            changeHauteur(hauteurCadres, true);
         }		
     }
 	
@@ -336,28 +336,28 @@ public class grille : MonoBehaviour
         // The index lists must be rebuilt before getNextPrevious is called, because it reads only
         // listeIndices and listeGrilles.
         setListesGrilles();
-        Transform poteauGauche = getNextPrevious(-1);
-        Transform sectionGauche = null;
+        Transform poteauVoisin = getNextPrevious(-1);
+        Transform sectionVoisine = null;
 
-        if (poteauGauche != null)
+        if (poteauVoisin != null)
         {
-            if (poteauGauche.GetComponentInChildren<poteau>() != null)
+            if (poteauVoisin.GetComponentInChildren<poteau>() != null)
             {
-                sectionGauche = getNextPrevious(-2);
-                if (sectionGauche != null)
+                sectionVoisine = getNextPrevious(-2);
+                if (sectionVoisine != null)
                 {
-                    if (sectionGauche.GetComponentInChildren<grille>() != null)
+                    if (sectionVoisine.GetComponentInChildren<grille>() != null)
                     {
-                        int maxHauteur = Mathf.Max(sectionGauche.GetChild(0).GetComponent<grille>().getHauteur(), getHauteur());
-                        if (!poteauGauche.GetComponentInChildren<poteau>().bPareBallon)
+                        int maxHauteur = Mathf.Max(sectionVoisine.GetChild(0).GetComponent<grille>().getHauteur(), getHauteur());
+                        if (!poteauVoisin.GetComponentInChildren<poteau>().bPareBallon)
                         {
-                            if (!poteauGauche.GetComponentInChildren<poteau>().bVolley)
+                            if (!poteauVoisin.GetComponentInChildren<poteau>().bVolley)
                             {
-                                poteauGauche.GetComponentInChildren<poteau>().changeHauteur(maxHauteur);
+                                poteauVoisin.GetComponentInChildren<poteau>().changeHauteur(maxHauteur);
                             }
                             else
                             {
-                                poteauGauche.GetComponentInChildren<poteau>().changeHauteurVolley(maxHauteur);
+                                poteauVoisin.GetComponentInChildren<poteau>().changeHauteurVolley(maxHauteur);
                             }
                         }
                     }
@@ -372,43 +372,43 @@ public class grille : MonoBehaviour
                         case 0:
                             {
                                 GameObject paliFrontonChercher = GameObject.Find("FrontonGauche");
-                                sectionGauche = GetFirstLastAutreBord(paliFrontonChercher, 2);
+                                sectionVoisine = GetFirstLastAutreBord(paliFrontonChercher, 2);
                             }
                             break;
                         case 1:
                             {
                                 GameObject paliFrontonChercher = GameObject.Find("FrontonGauche");
-                                sectionGauche = GetFirstLastAutreBord(paliFrontonChercher, -2);
+                                sectionVoisine = GetFirstLastAutreBord(paliFrontonChercher, -2);
                             }
                             break;
                         case 2:
                             {
                                 GameObject paliFrontonChercher = GameObject.Find("PalissadeHaut");
-                                sectionGauche = GetFirstLastAutreBord(paliFrontonChercher, 2);
+                                sectionVoisine = GetFirstLastAutreBord(paliFrontonChercher, 2);
                             }
                             break;
                         case 3:
                             {
                                 GameObject paliFrontonChercher = GameObject.Find("PalissadeHaut");
-                                sectionGauche = GetFirstLastAutreBord(paliFrontonChercher, -2);
+                                sectionVoisine = GetFirstLastAutreBord(paliFrontonChercher, -2);
                             }
                             break;
                     }
 
-                    if (sectionGauche != null)
+                    if (sectionVoisine != null)
                     {
-                        if (sectionGauche.GetComponentInChildren<grille>() != null)
+                        if (sectionVoisine.GetComponentInChildren<grille>() != null)
                         {
-                            int maxHauteur = Mathf.Max(sectionGauche.GetChild(0).GetComponent<grille>().getHauteur(), getHauteur());
-                            if (!poteauGauche.GetComponentInChildren<poteau>().bPareBallon)
+                            int maxHauteur = Mathf.Max(sectionVoisine.GetChild(0).GetComponent<grille>().getHauteur(), getHauteur());
+                            if (!poteauVoisin.GetComponentInChildren<poteau>().bPareBallon)
                             {
-                                if (!poteauGauche.GetComponentInChildren<poteau>().bVolley)
+                                if (!poteauVoisin.GetComponentInChildren<poteau>().bVolley)
                                 {
-                                    poteauGauche.GetComponentInChildren<poteau>().changeHauteur(maxHauteur);
+                                    poteauVoisin.GetComponentInChildren<poteau>().changeHauteur(maxHauteur);
                                 }
                                 else
                                 {
-                                    poteauGauche.GetComponentInChildren<poteau>().changeHauteurVolley(maxHauteur);
+                                    poteauVoisin.GetComponentInChildren<poteau>().changeHauteurVolley(maxHauteur);
                                 }
                             }
                         }
@@ -424,51 +424,51 @@ public class grille : MonoBehaviour
                 case 0:
                     {
                         GameObject paliFrontonChercher = GameObject.Find("FrontonGauche");
-                        poteauGauche = GetFirstLastAutreBord(paliFrontonChercher, 1);
-                        sectionGauche = GetFirstLastAutreBord(paliFrontonChercher, 2);
+                        poteauVoisin = GetFirstLastAutreBord(paliFrontonChercher, 1);
+                        sectionVoisine = GetFirstLastAutreBord(paliFrontonChercher, 2);
                     }
                     break;
                 case 1:
                     {
                         GameObject paliFrontonChercher = GameObject.Find("FrontonGauche");
-                        poteauGauche = GetFirstLastAutreBord(paliFrontonChercher, -1);
-                        sectionGauche = GetFirstLastAutreBord(paliFrontonChercher, -2);
+                        poteauVoisin = GetFirstLastAutreBord(paliFrontonChercher, -1);
+                        sectionVoisine = GetFirstLastAutreBord(paliFrontonChercher, -2);
                     }
                     break;
                 case 2:
                     {
                         GameObject paliFrontonChercher = GameObject.Find("PalissadeHaut");
-                        poteauGauche = GetFirstLastAutreBord(paliFrontonChercher, 1);
-                        sectionGauche = GetFirstLastAutreBord(paliFrontonChercher, 2);
+                        poteauVoisin = GetFirstLastAutreBord(paliFrontonChercher, 1);
+                        sectionVoisine = GetFirstLastAutreBord(paliFrontonChercher, 2);
                     }
                     break;
                 case 3:
                     {
                         GameObject paliFrontonChercher = GameObject.Find("PalissadeHaut");
-                        poteauGauche = GetFirstLastAutreBord(paliFrontonChercher, -1);
-                        sectionGauche = GetFirstLastAutreBord(paliFrontonChercher, -2);
+                        poteauVoisin = GetFirstLastAutreBord(paliFrontonChercher, -1);
+                        sectionVoisine = GetFirstLastAutreBord(paliFrontonChercher, -2);
                     }
                     break;
             }
 
-            if (poteauGauche != null)
+            if (poteauVoisin != null)
             {
-                if (poteauGauche.GetComponentInChildren<poteau>() != null)
+                if (poteauVoisin.GetComponentInChildren<poteau>() != null)
                 {
-                    if (sectionGauche != null)
+                    if (sectionVoisine != null)
                     {
-                        if (sectionGauche.GetComponentInChildren<grille>() != null)
+                        if (sectionVoisine.GetComponentInChildren<grille>() != null)
                         {
-                            int maxHauteur = Mathf.Max(sectionGauche.GetChild(0).GetComponent<grille>().getHauteur(), getHauteur());
-                            if (!poteauGauche.GetComponentInChildren<poteau>().bPareBallon)
+                            int maxHauteur = Mathf.Max(sectionVoisine.GetChild(0).GetComponent<grille>().getHauteur(), getHauteur());
+                            if (!poteauVoisin.GetComponentInChildren<poteau>().bPareBallon)
                             {
-                                if (!poteauGauche.GetComponentInChildren<poteau>().bVolley)
+                                if (!poteauVoisin.GetComponentInChildren<poteau>().bVolley)
                                 {
-                                    poteauGauche.GetComponentInChildren<poteau>().changeHauteur(maxHauteur);
+                                    poteauVoisin.GetComponentInChildren<poteau>().changeHauteur(maxHauteur);
                                 }
                                 else
                                 {
-                                    poteauGauche.GetComponentInChildren<poteau>().changeHauteurVolley(maxHauteur);
+                                    poteauVoisin.GetComponentInChildren<poteau>().changeHauteurVolley(maxHauteur);
                                 }
                             }
                         }
@@ -477,28 +477,28 @@ public class grille : MonoBehaviour
             }
         }
 
-        poteauGauche = getNextPrevious(1);
-        if (poteauGauche != null)
+        poteauVoisin = getNextPrevious(1);
+        if (poteauVoisin != null)
         {
-            if (poteauGauche.GetComponentInChildren<poteau>() != null)
+            if (poteauVoisin.GetComponentInChildren<poteau>() != null)
             {
-                sectionGauche = getNextPrevious(2);
-                if (sectionGauche != null)
+                sectionVoisine = getNextPrevious(2);
+                if (sectionVoisine != null)
                 {
-                    if (sectionGauche.GetComponentInChildren<grille>() != null)
+                    if (sectionVoisine.GetComponentInChildren<grille>() != null)
                     {
-                        if (sectionGauche.GetChild(0).GetComponent<grille>() != null)
+                        if (sectionVoisine.GetChild(0).GetComponent<grille>() != null)
                         {
-                            int maxHauteur = Mathf.Max(sectionGauche.GetChild(0).GetComponent<grille>().getHauteur(), getHauteur());
-                            if (!poteauGauche.GetComponentInChildren<poteau>().bPareBallon)
+                            int maxHauteur = Mathf.Max(sectionVoisine.GetChild(0).GetComponent<grille>().getHauteur(), getHauteur());
+                            if (!poteauVoisin.GetComponentInChildren<poteau>().bPareBallon)
                             {
-                                if (!poteauGauche.GetComponentInChildren<poteau>().bVolley)
+                                if (!poteauVoisin.GetComponentInChildren<poteau>().bVolley)
                                 {
-                                    poteauGauche.GetComponentInChildren<poteau>().changeHauteur(maxHauteur);
+                                    poteauVoisin.GetComponentInChildren<poteau>().changeHauteur(maxHauteur);
                                 }
                                 else
                                 {
-                                    poteauGauche.GetComponentInChildren<poteau>().changeHauteurVolley(maxHauteur);
+                                    poteauVoisin.GetComponentInChildren<poteau>().changeHauteurVolley(maxHauteur);
                                 }
                             }
                         }
@@ -511,42 +511,42 @@ public class grille : MonoBehaviour
                         case 0:
                             {
                                 GameObject paliFrontonChercher = GameObject.Find("FrontonDroite");
-                                sectionGauche = GetFirstLastAutreBord(paliFrontonChercher, 2);
+                                sectionVoisine = GetFirstLastAutreBord(paliFrontonChercher, 2);
                             }
                             break;
                         case 1:
                             {
                                 GameObject paliFrontonChercher = GameObject.Find("FrontonDroite");
-                                sectionGauche = GetFirstLastAutreBord(paliFrontonChercher, -2);
+                                sectionVoisine = GetFirstLastAutreBord(paliFrontonChercher, -2);
                             }
                             break;
                         case 2:
                             {
                                 GameObject paliFrontonChercher = GameObject.Find("palissadeBas");
-                                sectionGauche = GetFirstLastAutreBord(paliFrontonChercher, 2);
+                                sectionVoisine = GetFirstLastAutreBord(paliFrontonChercher, 2);
                             }
                             break;
                         case 3:
                             {
                                 GameObject paliFrontonChercher = GameObject.Find("palissadeBas");
-                                sectionGauche = GetFirstLastAutreBord(paliFrontonChercher, -2);
+                                sectionVoisine = GetFirstLastAutreBord(paliFrontonChercher, -2);
                             }
                             break;
                     }
-                    if (sectionGauche != null)
+                    if (sectionVoisine != null)
                     {
-                        if (sectionGauche.GetComponentInChildren<grille>() != null)
+                        if (sectionVoisine.GetComponentInChildren<grille>() != null)
                         {
-                            int maxHauteur = Mathf.Max(sectionGauche.GetChild(0).GetComponent<grille>().getHauteur(), getHauteur());
-                            if (!poteauGauche.GetComponentInChildren<poteau>().bPareBallon)
+                            int maxHauteur = Mathf.Max(sectionVoisine.GetChild(0).GetComponent<grille>().getHauteur(), getHauteur());
+                            if (!poteauVoisin.GetComponentInChildren<poteau>().bPareBallon)
                             {
-                                if (!poteauGauche.GetComponentInChildren<poteau>().bVolley)
+                                if (!poteauVoisin.GetComponentInChildren<poteau>().bVolley)
                                 {
-                                    poteauGauche.GetComponentInChildren<poteau>().changeHauteur(maxHauteur);
+                                    poteauVoisin.GetComponentInChildren<poteau>().changeHauteur(maxHauteur);
                                 }
                                 else
                                 {
-                                    poteauGauche.GetComponentInChildren<poteau>().changeHauteurVolley(maxHauteur);
+                                    poteauVoisin.GetComponentInChildren<poteau>().changeHauteurVolley(maxHauteur);
                                 }
                             }
                         }
@@ -561,51 +561,51 @@ public class grille : MonoBehaviour
                 case 0:
                     {
                         GameObject paliFrontonChercher = GameObject.Find("FrontonDroite");
-                        poteauGauche = GetFirstLastAutreBord(paliFrontonChercher, 1);
-                        sectionGauche = GetFirstLastAutreBord(paliFrontonChercher, 2);
+                        poteauVoisin = GetFirstLastAutreBord(paliFrontonChercher, 1);
+                        sectionVoisine = GetFirstLastAutreBord(paliFrontonChercher, 2);
                     }
                     break;
                 case 1:
                     {
                         GameObject paliFrontonChercher = GameObject.Find("FrontonDroite");
-                        poteauGauche = GetFirstLastAutreBord(paliFrontonChercher, -1);
-                        sectionGauche = GetFirstLastAutreBord(paliFrontonChercher, -2);
+                        poteauVoisin = GetFirstLastAutreBord(paliFrontonChercher, -1);
+                        sectionVoisine = GetFirstLastAutreBord(paliFrontonChercher, -2);
                     }
                     break;
                 case 2:
                     {
                         GameObject paliFrontonChercher = GameObject.Find("palissadeBas");
-                        poteauGauche = GetFirstLastAutreBord(paliFrontonChercher, 1);
-                        sectionGauche = GetFirstLastAutreBord(paliFrontonChercher, 2);
+                        poteauVoisin = GetFirstLastAutreBord(paliFrontonChercher, 1);
+                        sectionVoisine = GetFirstLastAutreBord(paliFrontonChercher, 2);
                     }
                     break;
                 case 3:
                     {
                         GameObject paliFrontonChercher = GameObject.Find("palissadeBas");
-                        poteauGauche = GetFirstLastAutreBord(paliFrontonChercher, -1);
-                        sectionGauche = GetFirstLastAutreBord(paliFrontonChercher, -2);
+                        poteauVoisin = GetFirstLastAutreBord(paliFrontonChercher, -1);
+                        sectionVoisine = GetFirstLastAutreBord(paliFrontonChercher, -2);
                     }
                     break;
             }
 
-            if (poteauGauche != null)
+            if (poteauVoisin != null)
             {
-                if (poteauGauche.GetComponentInChildren<poteau>() != null)
+                if (poteauVoisin.GetComponentInChildren<poteau>() != null)
                 {
-                    if (sectionGauche != null)
+                    if (sectionVoisine != null)
                     {
-                        if (sectionGauche.GetComponentInChildren<grille>() != null)
+                        if (sectionVoisine.GetComponentInChildren<grille>() != null)
                         {
-                            int maxHauteur = Mathf.Max(sectionGauche.GetChild(0).GetComponent<grille>().getHauteur(), getHauteur());
-                            if (!poteauGauche.GetComponentInChildren<poteau>().bPareBallon)
+                            int maxHauteur = Mathf.Max(sectionVoisine.GetChild(0).GetComponent<grille>().getHauteur(), getHauteur());
+                            if (!poteauVoisin.GetComponentInChildren<poteau>().bPareBallon)
                             {
-                                if (!poteauGauche.GetComponentInChildren<poteau>().bVolley)
+                                if (!poteauVoisin.GetComponentInChildren<poteau>().bVolley)
                                 {
-                                    poteauGauche.GetComponentInChildren<poteau>().changeHauteur(maxHauteur);
+                                    poteauVoisin.GetComponentInChildren<poteau>().changeHauteur(maxHauteur);
                                 }
                                 else
                                 {
-                                    poteauGauche.GetComponentInChildren<poteau>().changeHauteurVolley(maxHauteur);
+                                    poteauVoisin.GetComponentInChildren<poteau>().changeHauteurVolley(maxHauteur);
                                 }
                             }
                         }
@@ -660,7 +660,7 @@ public class grille : MonoBehaviour
     private Transform getNextPrevious(int sens)
     {
         Transform returnTransform = null;
-        int firstTransInd = -1, lastTransInd = -1, firstTransIndPoteau = -1;
+        int iPoteauVoisin = -1, iGrilleSuivante = -1, iGrillePrecedente = -1;
         for (int i = 0; i < listeIndices.Length; i++)
         {
             if (sens > 0)
@@ -673,40 +673,40 @@ public class grille : MonoBehaviour
                     {
                         if (sens == 1)
                         {
-                            if (firstTransInd == -1)
+                            if (iPoteauVoisin == -1)
                             {
-                                firstTransInd = i;
+                                iPoteauVoisin = i;
                             }
                             else
                             {
                                 // Only indices above indice reach this point, so this first test
                                 // never holds. The effective rule is to keep the smallest index
                                 // above indice.
-                                if (listeIndices[firstTransInd] < indice && listeIndices[i] > indice)
+                                if (listeIndices[iPoteauVoisin] < indice && listeIndices[i] > indice)
                                 {
-                                    firstTransInd = i;
+                                    iPoteauVoisin = i;
                                 }
-                                else if (listeIndices[firstTransInd] > listeIndices[i])
+                                else if (listeIndices[iPoteauVoisin] > listeIndices[i])
                                 {
-                                    firstTransInd = i;
+                                    iPoteauVoisin = i;
                                 }
                             }
                         }
                         else
                         {
-                            if (lastTransInd == -1)
+                            if (iGrilleSuivante == -1)
                             {
-                                lastTransInd = i;
+                                iGrilleSuivante = i;
                             }
                             else
                             {
-                                if (listeIndices[lastTransInd] < indice)
+                                if (listeIndices[iGrilleSuivante] < indice)
                                 {
-                                    lastTransInd = i;
+                                    iGrilleSuivante = i;
                                 }
-                                else if (listeIndices[lastTransInd] > listeIndices[i])
+                                else if (listeIndices[iGrilleSuivante] > listeIndices[i])
                                 {
-                                    lastTransInd = i;
+                                    iGrilleSuivante = i;
                                 }
                             }
                         }
@@ -720,38 +720,38 @@ public class grille : MonoBehaviour
                 // one.
                 if (sens == -1 && listeIndices[i] % 2 != 0 || sens == -2 && listeIndices[i] % 2 == 0 || (sens == -2 && listeIndices[i] % 2 != 0 && listeGrilles[i].parent.name.Contains("Angle")))
                 {
-                    if (firstTransInd != -1)
+                    if (iPoteauVoisin != -1)
                     {
-                        if (sens == -1 && listeIndices[firstTransInd] < listeIndices[i])
+                        if (sens == -1 && listeIndices[iPoteauVoisin] < listeIndices[i])
                         {
                             if (!listeGrilles[i].parent.name.Contains("Angle"))
                             {
-                                firstTransInd = i;
+                                iPoteauVoisin = i;
                             }
                         }
-                        else if (sens == -2 && firstTransIndPoteau == -1)
+                        else if (sens == -2 && iGrillePrecedente == -1)
                         {
-                            firstTransIndPoteau = i;
+                            iGrillePrecedente = i;
                         }
-                        else if (sens == -2 && listeIndices[firstTransIndPoteau] < listeIndices[i])
+                        else if (sens == -2 && listeIndices[iGrillePrecedente] < listeIndices[i])
                         {
-                            firstTransIndPoteau = i;
+                            iGrillePrecedente = i;
                         }
                     }
                     else if (sens == -1 && listeIndices[i] < indice && !listeGrilles[i].parent.name.Contains("Angle"))
                     {
-                        firstTransInd = i;
+                        iPoteauVoisin = i;
                     }
-                    if (firstTransIndPoteau == -1)
+                    if (iGrillePrecedente == -1)
                     {
                         if (sens == -2 && listeIndices[i] < indice)
                         {
-                            firstTransIndPoteau = i;
+                            iGrillePrecedente = i;
                         }
                     }
-                    else if (sens == -2 && listeIndices[firstTransIndPoteau] < listeIndices[i])
+                    else if (sens == -2 && listeIndices[iGrillePrecedente] < listeIndices[i])
                     {
-                        firstTransIndPoteau = i;
+                        iGrillePrecedente = i;
                     }
                 }
             }
@@ -760,10 +760,10 @@ public class grille : MonoBehaviour
         {
             // Reaching a corner post counts as "no neighbour here" and returns null, so the caller
             // then looks at the adjoining side instead.
-            case 1: if (firstTransInd < listeIndices.Length && firstTransInd >= 0) { if (!listeGrilles[firstTransInd].parent.name.Contains("Angle")) { returnTransform = listeGrilles[firstTransInd]; } else { return null; } } break;
-            case 2: if (lastTransInd == -1) { return null; } if (lastTransInd < listeIndices.Length && lastTransInd >= 0) { returnTransform = listeGrilles[lastTransInd]; } break;
-            case -1: if (firstTransInd < listeIndices.Length && firstTransInd >= 0) { if (!listeGrilles[firstTransInd].parent.name.Contains("Angle")) { returnTransform = listeGrilles[firstTransInd]; } else { return null; } } break;
-            case -2: if (firstTransIndPoteau == -1) { return null; } if (firstTransIndPoteau < listeIndices.Length && firstTransIndPoteau >= 0) { returnTransform = listeGrilles[firstTransIndPoteau]; } break;
+            case 1: if (iPoteauVoisin < listeIndices.Length && iPoteauVoisin >= 0) { if (!listeGrilles[iPoteauVoisin].parent.name.Contains("Angle")) { returnTransform = listeGrilles[iPoteauVoisin]; } else { return null; } } break;
+            case 2: if (iGrilleSuivante == -1) { return null; } if (iGrilleSuivante < listeIndices.Length && iGrilleSuivante >= 0) { returnTransform = listeGrilles[iGrilleSuivante]; } break;
+            case -1: if (iPoteauVoisin < listeIndices.Length && iPoteauVoisin >= 0) { if (!listeGrilles[iPoteauVoisin].parent.name.Contains("Angle")) { returnTransform = listeGrilles[iPoteauVoisin]; } else { return null; } } break;
+            case -2: if (iGrillePrecedente == -1) { return null; } if (iGrillePrecedente < listeIndices.Length && iGrillePrecedente >= 0) { returnTransform = listeGrilles[iGrillePrecedente]; } break;
 
             default:
                 return null;
@@ -1118,7 +1118,7 @@ public class grille : MonoBehaviour
 				
 				// Side 0 starts from its own defaults. The corner case below may replace them with
 				// the adjoining end's values.
-				int hauteurPareballon = Global.hauteurCadresDefaut0;
+				int hauteurCadres = Global.hauteurCadresDefaut0;
 				int hauteurFilet = Global.hauteurPareBallonDefaut0;
 				switch (palissadeFronton)
 				{
@@ -1128,23 +1128,23 @@ public class grille : MonoBehaviour
 						{
 							if (iDernierPremier == -1)
 							{
-								hauteurPareballon = Global.hauteurCadresDefaut2;
+								hauteurCadres = Global.hauteurCadresDefaut2;
 								hauteurFilet = Global.hauteurPareBallonDefaut2;
 							}
 							else
 							{
-								hauteurPareballon = Global.hauteurCadresDefaut3;
+								hauteurCadres = Global.hauteurCadresDefaut3;
 								hauteurFilet = Global.hauteurPareBallonDefaut3;
 							}
 						}
-						if (hauteurPareballon <= 2)
+						if (hauteurCadres <= 2)
 						{
 							if (hauteurFilet > 1)
 							{
 								paref45.transform.GetChild(hauteurFilet-2).gameObject.SetActive(true);
 							}
 						}
-						else if (hauteurPareballon == 3)
+						else if (hauteurCadres == 3)
 						{
 							if (hauteurFilet > 3)
 							{
@@ -1155,29 +1155,29 @@ public class grille : MonoBehaviour
 					break;
 					case 1:
 					{
-						hauteurPareballon = Global.hauteurCadresDefaut1;
+						hauteurCadres = Global.hauteurCadresDefaut1;
 						hauteurFilet = Global.hauteurPareBallonDefaut1;
 						if (bAngle && !Global.bAnglesDansPalissade)
 						{
 							if (iDernierPremier == -1)
 							{
-								hauteurPareballon = Global.hauteurCadresDefaut2;
+								hauteurCadres = Global.hauteurCadresDefaut2;
 								hauteurFilet = Global.hauteurPareBallonDefaut2;
 							}
 							else
 							{
-								hauteurPareballon = Global.hauteurCadresDefaut3;
+								hauteurCadres = Global.hauteurCadresDefaut3;
 								hauteurFilet = Global.hauteurPareBallonDefaut3;
 							}
 						}
-						if (hauteurPareballon <= 2)
+						if (hauteurCadres <= 2)
 						{
 							if (hauteurFilet > 1)
 							{
 								paref45.transform.GetChild(hauteurFilet-2).gameObject.SetActive(true);
 							}
 						}
-						else if (hauteurPareballon == 3)
+						else if (hauteurCadres == 3)
 						{
 							if (hauteurFilet > 3)
 							{

@@ -320,13 +320,13 @@ public class palissade : MonoBehaviour
     private void setPoteauBasket(int gaucheDroite, bool bActiver)
     {
         int caseActu = case25;
-        bool bB = false;
+        bool bButBresilien = false;
         if (gaucheDroite == 0)
         {
             Global.bPanierBasketLateralGauche = bActiver;
             if (Global.bButBresilienGauche)
             {
-                bB = true;
+                bButBresilien = true;
             }
         }
         else
@@ -335,12 +335,12 @@ public class palissade : MonoBehaviour
             Global.bPanierBasketLateralDroite = bActiver;
             if (Global.bButBresilienDroite)
             {
-                bB = true;
+                bButBresilien = true;
             }
         }
         if (bActiver)
         {
-            if (!bB)
+            if (!bButBresilien)
             {
                 tabBase[caseActu] = "poteauBasket";
                 tabConstruction[caseActu] = "poteauBasket";
@@ -349,7 +349,7 @@ public class palissade : MonoBehaviour
         }
         else
         {
-            if (!bB)
+            if (!bButBresilien)
             {
                 tabBase[caseActu] = "poteau1";
                 tabConstruction[caseActu] = null;
@@ -1117,27 +1117,27 @@ public class palissade : MonoBehaviour
         bDeplacee = true;
         float positionZ;
 
-        float additionnalSecu = 0;
+        float margeAngles = 0;
         if (Global.angleType > 0)
         {
             if (Global.angleType == 1)
             {
-                additionnalSecu = 1f;
+                margeAngles = 1f;
             }
             else
             {
-                additionnalSecu = 1.1f;
+                margeAngles = 1.1f;
             }
 
         }
 
         if (ligneActu == 0)
         {
-            positionZ = posFronton.z + additionnalSecu;
+            positionZ = posFronton.z + margeAngles;
         }
         else
         {
-            positionZ = posFronton.z - decalage - additionnalSecu;
+            positionZ = posFronton.z - decalage - margeAngles;
             majInfos();
         }
         gameObject.transform.position = new Vector3(-(posObjets / 2), gameObject.transform.position.y, positionZ);
@@ -1373,8 +1373,8 @@ public class palissade : MonoBehaviour
         majLigne();
         deplacePalissade();
         //change l'etat des grilles 2 et 3m
-        grille[] cliltreGrilles = gameObject.transform.GetComponentsInChildren<grille>();
-        foreach (grille g in cliltreGrilles)
+        grille[] grillesEnfants = gameObject.transform.GetComponentsInChildren<grille>();
+        foreach (grille g in grillesEnfants)
         {
             if (g.niveau == 1)
             {
@@ -1766,13 +1766,13 @@ public class palissade : MonoBehaviour
             countNbPoubelles++;
             // Odd cells map to metres. For example, cell 21 gives (21-1)/4 = 5 m.
             float casePoubelle = (position - 1) / 4f;
-            int poubelleIsOnCote = 0;
+            int rotationX = 0;
             if (nomAccessoire.Contains("Poubelle"))
             {
-                poubelleIsOnCote = -90;
+                rotationX = -90;
             }
 
-            GameObject objet = (GameObject)Instantiate(Resources.Load("objets/" + nomAccessoire), new Vector3(casePoubelle, 0, 0), Quaternion.Euler(poubelleIsOnCote, 0, 0));
+            GameObject objet = (GameObject)Instantiate(Resources.Load("objets/" + nomAccessoire), new Vector3(casePoubelle, 0, 0), Quaternion.Euler(rotationX, 0, 0));
             objet.transform.parent = gameObject.transform;
             Global.ChangeLayers(objet, "Palissades");
             float decalageSurAngleDroit = 0;
@@ -1811,14 +1811,14 @@ public class palissade : MonoBehaviour
     {
         if (nomInterAccessoire != string.Empty)
         {
-            int largeurProbleme = 1;
+            int largeurAccessoire = 1;
             if (nomInterAccessoire.Contains("3m"))
             {
-                largeurProbleme = 3;
+                largeurAccessoire = 3;
             }
             else if (nomInterAccessoire.Contains("2m"))
             {
-                largeurProbleme = 2;
+                largeurAccessoire = 2;
             }
 
             // nomInter is read but not used.
@@ -1826,7 +1826,7 @@ public class palissade : MonoBehaviour
             int indKill = 0;
             int indKill2 = -1;
             int next = 0;
-            if (largeurProbleme == 1)
+            if (largeurAccessoire == 1)
             {
                 if (!tabConstruction[positionInterAccessoire].Contains("2m"))
                 {
@@ -1845,7 +1845,7 @@ public class palissade : MonoBehaviour
 
                 supprimerGrille(indKill, next, indKill2);
             }
-            else if (largeurProbleme == 2)
+            else if (largeurAccessoire == 2)
             {
                 if (tabConstruction[positionInterAccessoire].Contains("2m"))
                 {
@@ -1854,7 +1854,7 @@ public class palissade : MonoBehaviour
                 }
                 supprimerGrille(indKill, next, indKill2);
             }
-            else if (largeurProbleme == 3)
+            else if (largeurAccessoire == 3)
             {
                 if (tabConstruction[positionInterAccessoire].Contains("2m"))
                 {
@@ -1890,27 +1890,27 @@ public class palissade : MonoBehaviour
     /// </summary>
     private void supprimerGrille(int indice, int grilleNext, int indice2eGrille)
     {
-        int nbGrillesAssigne = 0;
-        int nbChildenGrille = 1;
-        bool bOneForcePass = false;
-        bool bTwoForcePass = false;
+        int nbGrillesTrouvees = 0;
+        int nbGrillesCherchees = 1;
+        bool bGrille1Trouvee = false;
+        bool bGrille2Trouvee = false;
         Vector3 posGrille = new Vector3(0, 0, 0);
         Vector3 posGrille2 = new Vector3(0, 0, 0);
         GameObject objKillCible = null;
         GameObject objKillCible2 = null;
         if (indice2eGrille != -1)
         {
-            nbChildenGrille = 2;
+            nbGrillesCherchees = 2;
         }
 
         grille[] arrayGrids = gameObject.GetComponentsInChildren<grille>();
         foreach (grille g in arrayGrids)
         {
-            if (g.indice == indice && !bOneForcePass)
+            if (g.indice == indice && !bGrille1Trouvee)
             {
                 posGrille = g.transform.parent.position;
-                nbGrillesAssigne++;
-                bOneForcePass = true;
+                nbGrillesTrouvees++;
+                bGrille1Trouvee = true;
                 if (indice2eGrille != -1)
                 {
                     if (indice - indice2eGrille < 0)
@@ -1922,7 +1922,7 @@ public class palissade : MonoBehaviour
                         posGrille.x -= 1;
                     }
                 }
-                if (nbGrillesAssigne < nbChildenGrille)
+                if (nbGrillesTrouvees < nbGrillesCherchees)
                 {
                     objKillCible = g.transform.parent.gameObject;
                 }
@@ -1939,12 +1939,12 @@ public class palissade : MonoBehaviour
                     return;
                 }
             }
-            else if (g.indice == indice2eGrille && !bTwoForcePass)
+            else if (g.indice == indice2eGrille && !bGrille2Trouvee)
             {
                 posGrille2 = g.transform.parent.position;
-                nbGrillesAssigne++;
-                bTwoForcePass = true;
-                if (nbGrillesAssigne < nbChildenGrille)
+                nbGrillesTrouvees++;
+                bGrille2Trouvee = true;
+                if (nbGrillesTrouvees < nbGrillesCherchees)
                 {
                     objKillCible2 = g.transform.parent.gameObject;
                 }
@@ -2154,7 +2154,7 @@ public class palissade : MonoBehaviour
         }
         if (grilleNext != 0)
         {
-            inserererGrilleAccessoire(posGrille, grilleNext, indice);
+            insererGrilleAccessoire(posGrille, grilleNext, indice);
         }
         // Once the insertion is finished, the pending accessory is cleared and the end lines are
         // refreshed.
@@ -2168,7 +2168,7 @@ public class palissade : MonoBehaviour
     /// Places the 1 m filler panel next to the accessory. An offset of 1 suits a corner, 3 goes
     /// after the accessory and -1 goes before it.
     /// </summary>
-    private void inserererGrilleAccessoire(Vector3 posGrille, int nextGrille, int indice)
+    private void insererGrilleAccessoire(Vector3 posGrille, int nextGrille, int indice)
     {
         int decalage = 0;
         if (nextGrille == 1) //cas angle
@@ -2547,22 +2547,22 @@ public class palissade : MonoBehaviour
     public Transform getFirstLastPoteau(int sens)
     {
         int tempo = case50;
-        Transform grilleFinal = null;
-        poteau[] gridArray = transform.GetComponentsInChildren<poteau>();
-        foreach (poteau g in gridArray)
+        Transform poteauFinal = null;
+        poteau[] tabPoteaux = transform.GetComponentsInChildren<poteau>();
+        foreach (poteau p in tabPoteaux)
         {
-            if (sens < 0 && tempo < g.indice)
+            if (sens < 0 && tempo < p.indice)
             {
-                grilleFinal = g.transform;
-                tempo = g.indice;
+                poteauFinal = p.transform;
+                tempo = p.indice;
             }
-            else if (sens > 0 && tempo > g.indice)
+            else if (sens > 0 && tempo > p.indice)
             {
-                grilleFinal = g.transform;
-                tempo = g.indice;
+                poteauFinal = p.transform;
+                tempo = p.indice;
             }
         }
-        return grilleFinal;
+        return poteauFinal;
     }
 
     /// <summary>

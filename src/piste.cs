@@ -26,7 +26,7 @@ public class piste : MonoBehaviour
 	public accueil scriptAccueil;
 	
 	/// <summary>
-	/// Overwritten by calculAB at start, so the Inspector value only matters if that step is
+	/// Overwritten by calculDimensionsPF at start, so the Inspector value only matters if that step is
 	/// skipped.
 	/// </summary>
 	public int longueurPF = 5000;
@@ -82,7 +82,7 @@ public class piste : MonoBehaviour
 	{
 		// The platform size must be computed before construirePiste, which reads longueurPF and
 		// largeurPF throughout.
-		calculAB();		
+		calculDimensionsPF();		
 		construirePiste();
 		
 	}
@@ -104,7 +104,7 @@ public class piste : MonoBehaviour
 	/// Half circles are centred on the field ends with the radius RayonPisteInfo = 2180/2-100 = 990,
 	/// so the length is the field plus the platform width: 2400+2180 = 4580.
 	/// </summary>
-	private void calculAB()
+	private void calculDimensionsPF()
 	{
         // calcul dimensions plateforme
         largeurPF = largeurTerrain + 2*(securiteInterieurPiste + nbCouloirs*largeurCouloirs + securiteAutourPiste);

@@ -73,9 +73,9 @@ public class poteau : MonoBehaviour {
 							if (palissadeFronton < 2) { //corner in one of the 2 palissades
 								// When no palissade component is found, the left-corner branch
 								// sets no height, so the post keeps its prefab height.
-								palissade script = paliFrontonObjet.GetComponent<palissade> ();
-								if (script) {
-									if (indice==script.tabBase.Length-5) {
+								palissade scriptPalissade = paliFrontonObjet.GetComponent<palissade> ();
+								if (scriptPalissade) {
+									if (indice==scriptPalissade.tabBase.Length-5) {
 										int hautCadresClamp = Mathf.Max (hauteurCadres, Global.hauteurCadresDefaut3);
 										changeHauteur (hautCadresClamp);
 									} else {
@@ -146,8 +146,8 @@ public class poteau : MonoBehaviour {
 	void lancerAffMasquePB () {
 		
 		//Getion de l'affichage des pare-ballons localisé
-		int[] tailleDroitGauche=recupTaillePareBallon();
-		if (tailleDroitGauche[0] > taille) {
+		int[] hauteursPBCadres=recupTaillePareBallon();
+		if (hauteursPBCadres[0] > taille) {
 			if ((iDernierPremier != 0 && (palissadeFronton==2 || palissadeFronton==3)) || (iDernierPremier != 0 && (palissadeFronton==0 || palissadeFronton==1))) {
 				affMasqueAttaches (false);
 			} 
@@ -235,19 +235,19 @@ public class poteau : MonoBehaviour {
 	/// </summary>
 	public void changeDoublePoteau(bool bPoteauDouble)
 	{		
-		GameObject uneExpo2=poteau2.transform.GetChild(0).gameObject;
-		GameObject uneExpo3=poteau3.transform.GetChild(0).gameObject;
-		GameObject uneExpo4=poteau4.transform.GetChild(0).gameObject;
-		GameObject uneExpo5=poteau5.transform.GetChild(0).gameObject;
-		GameObject uneExpo6=poteau6.transform.GetChild(0).gameObject;
+		GameObject partieDouble2=poteau2.transform.GetChild(0).gameObject;
+		GameObject partieDouble3=poteau3.transform.GetChild(0).gameObject;
+		GameObject partieDouble4=poteau4.transform.GetChild(0).gameObject;
+		GameObject partieDouble5=poteau5.transform.GetChild(0).gameObject;
+		GameObject partieDouble6=poteau6.transform.GetChild(0).gameObject;
 
 		bDouble=bPoteauDouble;
 
-		uneExpo2.SetActive(bDouble);
-		uneExpo3.SetActive(bDouble);
-		uneExpo4.SetActive(bDouble);
-		uneExpo5.SetActive(bDouble);
-		uneExpo6.SetActive(bDouble); 
+		partieDouble2.SetActive(bDouble);
+		partieDouble3.SetActive(bDouble);
+		partieDouble4.SetActive(bDouble);
+		partieDouble5.SetActive(bDouble);
+		partieDouble6.SetActive(bDouble); 
 
 		bPersonnalise=bPoteauDouble;
 	}
@@ -524,19 +524,19 @@ public class poteau : MonoBehaviour {
 	public void switchPareBallon () { // gestion du pare-ballon localisé sur clic sur poteau
 		bPersonnalise = true;
 		bPareBallon = !bPareBallon;
-		int[] tailleDroitGauche = recupTaillePareBallon ();
+		int[] hauteursPBCadres = recupTaillePareBallon ();
 		int hautCadresEtat;
 
 		if (bPareBallon == true) {
-			hautCadresEtat = tailleDroitGauche [0];
+			hautCadresEtat = hauteursPBCadres [0];
 		} 
 		else {
-			hautCadresEtat = tailleDroitGauche [1];
+			hautCadresEtat = hauteursPBCadres [1];
 		}
 
 		// A ball-stop height of 0 means none is configured, so the frame height is used instead.
 		if (hautCadresEtat == 0) {
-			hautCadresEtat = tailleDroitGauche [1];
+			hautCadresEtat = hauteursPBCadres [1];
 		}
 			
 		// Goal posts never go below 3: a request of 2 or 3 becomes 3, while 4 and up are kept.
@@ -748,17 +748,17 @@ public class poteau : MonoBehaviour {
 			scriptPoteauAtt.transform.GetChild(4).gameObject.SetActive (false);
 
 			if (bAfficher) {
-				int[] tailleDroitGauche = recupTaillePareBallon ();
+				int[] hauteursPBCadres = recupTaillePareBallon ();
 
 				if (bPareBallon == false) {
-					switch (tailleDroitGauche [0]) {
+					switch (hauteursPBCadres [0]) {
 					case 2:
-						if (tailleDroitGauche [1] < tailleDroitGauche [0]) {
+						if (hauteursPBCadres [1] < hauteursPBCadres [0]) {
 							scriptPoteauAtt.transform.GetChild (0).gameObject.SetActive (true);
 						}
 						break;
 					case 3:
-						if (tailleDroitGauche [1] < tailleDroitGauche [0]) {
+						if (hauteursPBCadres [1] < hauteursPBCadres [0]) {
 							scriptPoteauAtt.transform.GetChild (1).gameObject.SetActive (true);
 						}
 						break;
@@ -774,9 +774,9 @@ public class poteau : MonoBehaviour {
 					}
 				} 
 				else {
-					switch (tailleDroitGauche [0]) {
+					switch (hauteursPBCadres [0]) {
 					case 2:
-						if (tailleDroitGauche [1] < tailleDroitGauche [0]) {
+						if (hauteursPBCadres [1] < hauteursPBCadres [0]) {
 							if (bVolley == false) {
 								changeHauteur (2);
 							} 
@@ -786,7 +786,7 @@ public class poteau : MonoBehaviour {
 						}
 						break;
 					case 3:
-						if (tailleDroitGauche [1] < tailleDroitGauche [0]) {
+						if (hauteursPBCadres [1] < hauteursPBCadres [0]) {
 							if (bVolley == false) {
 								changeHauteur (3);
 							} 

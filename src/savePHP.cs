@@ -6,7 +6,7 @@ using UnityEngine.UI;
 public class savePHP : MonoBehaviour {
 	public string url = "https://configurateur.example/";
 	private string urlEnvoyee;
-	private JSONObject j = new JSONObject(JSONObject.Type.OBJECT);
+	private JSONObject jAccessoires = new JSONObject(JSONObject.Type.OBJECT);
 	private JSONObject jGrilles = new JSONObject(JSONObject.Type.OBJECT);
 	private JSONObject jPoteaux = new JSONObject(JSONObject.Type.OBJECT);
 	private WWWForm form;
@@ -272,19 +272,19 @@ public class savePHP : MonoBehaviour {
 	}
 	
 	public void saveAccessoires(){ // saveAccessoires()
-		// j is shared by the walkers and is cleared first, so each save sends only the current
+		// jAccessoires is shared by the walkers and is cleared first, so each save sends only the current
 		// accessories. When none are found, the empty list is sent, so the earlier ones are dropped.
-		j.Clear();
-		parcourPalissade(palissadeHaut);
-		parcourPalissade(palissadeBas);
-		parcourFronton(frontonGauche);
-		parcourFronton(frontonDroite);
+		jAccessoires.Clear();
+		parcourirPalissade(palissadeHaut);
+		parcourirPalissade(palissadeBas);
+		parcourirFronton(frontonGauche);
+		parcourirFronton(frontonDroite);
 		
 			urlEnvoyee = url + "saveAccessoires.php" ;	
 			form = new WWWForm();
 			form.AddField("id_projet",accueil.id_projet);
 
-			string json = j.Print(false);
+			string json = jAccessoires.Print(false);
 			form.AddField("Acc",json);
 			StartCoroutine(PostData());
 	
@@ -339,10 +339,10 @@ public class savePHP : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Walks the construction slots and adds one JSON entry per accessory to the shared j.
+	/// Walks the construction slots and adds one JSON entry per accessory to the shared jAccessoires.
 	/// palissade is 0 for the top fence and 1 for the bottom one. Fronton entries use 2 and 3.
 	/// </summary>
-	private JSONObject parcourPalissade(palissade pal){
+	private JSONObject parcourirPalissade(palissade pal){
 		for (int i=0;i<pal.tabAccessoiresConstruction.Length-1;i++){
 			if (pal.tabAccessoiresConstruction[i] != null && pal.tabAccessoiresConstruction[i] != string.Empty && pal.tabAccessoiresConstruction[i].Contains("accessoire")){
 				int laquelle = 0;
@@ -360,7 +360,7 @@ public class savePHP : MonoBehaviour {
 				switch (t){
 					case 100:
 						JSONObject j1 = new JSONObject(JSONObject.Type.ARRAY);
-						j.Add(j1);
+						jAccessoires.Add(j1);
 						j1.AddField("nom",pal.tabAccessoiresConstruction[i]);
 						j1.AddField("position",i+1);
 						j1.AddField("palissade",laquelle);
@@ -368,7 +368,7 @@ public class savePHP : MonoBehaviour {
 					break;
 					case 200:
 						JSONObject j2 = new JSONObject(JSONObject.Type.ARRAY);
-						j.Add(j2);
+						jAccessoires.Add(j2);
 						j2.AddField("nom",pal.tabAccessoiresConstruction[i]);
 						j2.AddField("position",i+3);
 						j2.AddField("palissade",laquelle);
@@ -376,7 +376,7 @@ public class savePHP : MonoBehaviour {
 					break;
 					case 300:
 						JSONObject j3 = new JSONObject(JSONObject.Type.ARRAY);
-						j.Add(j3);
+						jAccessoires.Add(j3);
 						j3.AddField("nom",pal.tabAccessoiresConstruction[i]);
 						j3.AddField("position",i+5);
 						j3.AddField("palissade",laquelle);
@@ -395,19 +395,19 @@ public class savePHP : MonoBehaviour {
 				}
 				int t = int.Parse(Global.tailleObjets[pal.tabAccessoiresAssisDebout[i]].ToString());
 				JSONObject j1 = new JSONObject(JSONObject.Type.ARRAY);
-				j.Add(j1);
+				jAccessoires.Add(j1);
 				j1.AddField("nom", pal.tabAccessoiresAssisDebout[i]);
 				j1.AddField("position", i);
 				j1.AddField("palissade",laquelle);
 			}
 		}
-		return j;
+		return jAccessoires;
 	}
 	/// <summary>
 	/// Bike accessories on the end walls: 2 for frontonGauche, 3 for frontonDroite, stored at their
 	/// own index.
 	/// </summary>
-	private JSONObject parcourFronton(fronton pal){
+	private JSONObject parcourirFronton(fronton pal){
 		for (int i=0;i<pal.tabAccessoiresVelo.Length;i++){
 			if (pal.tabAccessoiresVelo[i] != null && pal.tabAccessoiresVelo[i] != string.Empty && pal.tabAccessoiresVelo[i].Contains("accessoire")){
 				int laquelle = 2;
@@ -416,13 +416,13 @@ public class savePHP : MonoBehaviour {
 				}
 				int t = int.Parse(Global.tailleObjets[pal.tabAccessoiresVelo[i]].ToString());
 				JSONObject j1 = new JSONObject(JSONObject.Type.ARRAY);
-				j.Add(j1);
+				jAccessoires.Add(j1);
 				j1.AddField("nom", pal.tabAccessoiresVelo[i]);
 				j1.AddField("position", i);
 				j1.AddField("palissade",laquelle);
 			}
 		}
-		return j;
+		return jAccessoires;
 	}
 	/// <summary>
 	/// The server stores flags as 1 and 0.
@@ -975,7 +975,7 @@ public class savePHP : MonoBehaviour {
 				res[3] = int.Parse(donnees_simples[3]);
 				res[4] = int.Parse(donnees_simples[4]);
 				res[5] = int.Parse(donnees_simples[5]);
-				scriptAccueil.resultat.Add(res);
+				scriptAccueil.resultatGrilles.Add(res);
 				i++;
 			}
 				
@@ -1005,7 +1005,7 @@ public class savePHP : MonoBehaviour {
 				res[1] = int.Parse(donnees_simples[1]);
 				res[2] = int.Parse(donnees_simples[2]);
 				res[3] = int.Parse(donnees_simples[3]);
-				scriptAccueil.resultat2.Add(res);
+				scriptAccueil.resultatPoteaux.Add(res);
 				i++;
 			}
 		} else {
@@ -1014,7 +1014,7 @@ public class savePHP : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Records of three strings each (name, position, fence), added to resultat3. The one-second
+	/// Records of three strings each (name, position, fence), added to resultatAccessoires. The one-second
 	/// construction steps start even after a "FAIL".
 	/// </summary>
 	IEnumerator PostDataAccessoires() {
@@ -1037,7 +1037,7 @@ public class savePHP : MonoBehaviour {
 				res[0] = donnees_simples[0];
 				res[1] = donnees_simples[1];
 				res[2] = donnees_simples[2];
-				scriptAccueil.resultat3.Add(res);
+				scriptAccueil.resultatAccessoires.Add(res);
 				i++;
 			}
 				
@@ -1061,7 +1061,7 @@ public class savePHP : MonoBehaviour {
 	
 	/// <summary>
 	/// One second later it lowers bRechargeUI, fills the wait bar, and rebuilds the custom grids
-	/// and poles from resultat and resultat2.
+	/// and poles from resultatGrilles and resultatPoteaux.
 	/// </summary>
 	IEnumerator attendreEtLancerPerso(){ // Attendre et lancer CONSTRUCTION
 		yield return new WaitForSeconds(1);

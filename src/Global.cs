@@ -906,8 +906,7 @@ public GameObject cameraUI;	// Variable liée à la caméra UI.
     {
         // The name is resolved once here, and the resulting layer index is then applied to the
         // whole hierarchy.
-        int Layer = LayerMask.NameToLayer(name);
-        ChangeLayers2(go, Layer);
+        ChangeLayers2(go, LayerMask.NameToLayer(name));
     }
 
     public static void ChangeLayers2(GameObject go, int layer)

@@ -137,18 +137,18 @@ public class accueil : MonoBehaviour {
 			international = numInternational;
 			phoneNumberRegex = phoneNumberRegex9;				
 			if ( from == "info" ) {
-			imputRappelTelInternational.text = string.Empty + international;
+			imputRappelTelInternational.text = international;
 		} else {
-            inputTelephoneInternational.text = string.Empty + international;
+            inputTelephoneInternational.text = international;
 			}
         } else if (numInternational == "32") {
 			international = numInternational;
 			phoneNumberRegex = phoneNumberRegex8;				
             if (from == "info")
             {
-                imputRappelTelInternational.text = string.Empty + international;
+                imputRappelTelInternational.text = international;
             } else {
-				inputTelephoneInternational.text = string.Empty + international;
+				inputTelephoneInternational.text = international;
 			}
 		} else if (numInternational == string.Empty ) {//Son mauvais pays on va chercher FR par défault
 			phoneNumberRegex = phoneNumberRegex9;							

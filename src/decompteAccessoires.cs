@@ -734,7 +734,7 @@ public class decompteAccessoires : MonoBehaviour {
 		// request in the same second finds the file already there and writes nothing.
 		fileName = string.Format("{0}-+{1}{2}--{3}--a--{4}h{5}mn{6}s.csv",accueil.CodePostal,accueil.international,accueil.telephone,
 		                         System.DateTime.Now.ToString("dd-MM-yyyy"),System.DateTime.Now.ToString("HH"),System.DateTime.Now.ToString("mm"), System.DateTime.Now.ToString("ss"));
-		string fic = filePath+string.Empty+fileName;
+		string fic = filePath+fileName;
 
 		if(File.Exists(fic)){
 			Debug.Log(fic + " existe déjà.");

@@ -79,10 +79,10 @@ public class fronton : MonoBehaviour {
 
 		// arrondir le résultat de la division entière
 		if( largeur/100f - Mathf.Floor(largeur/100f) < 0.5f ) {
-			largeurArrondie = Mathf.FloorToInt(Mathf.Floor((float)largeur/100f)*100f);
+			largeurArrondie = Mathf.FloorToInt(Mathf.Floor(largeur/100f)*100f);
 		}
 		else {
-			largeurArrondie = Mathf.FloorToInt((Mathf.Floor((float)largeur/100f)+0.5f)*100f);
+			largeurArrondie = Mathf.FloorToInt((Mathf.Floor(largeur/100f)+0.5f)*100f);
 		}
 
 		// 1 case pour 0,5m + 1 final
@@ -98,7 +98,7 @@ public class fronton : MonoBehaviour {
 
 		// Example: 37 cells give 19, which is odd, so case50 = 19. 41 cells give 21. An even value
 		// is stepped down by one, so case50 is always an odd index.
-		int pValCase50 = (int)((nbCases+1)/2);
+		int pValCase50 = (nbCases+1)/2;
 
 		// la case centrale doit être toujours une case 50
 		if(pValCase50%2 == 0 ) {
@@ -167,10 +167,8 @@ public class fronton : MonoBehaviour {
 	}
 
 	private void setButs() {
-		string typeBut="but";
-			
 		// définit l'emplacement des buts en fonction de la taille de la piste
-		tabBase[case50]=typeBut;
+		tabBase[case50]="but";
 		tabConstruction[case50]=tabBase[case50];
 			
 		setCasesButs();
@@ -560,12 +558,10 @@ public class fronton : MonoBehaviour {
 					}
 					
 					if( tabConstruction[pos].Contains("poteau") == false ) {
-						float lalargeurTex = tailleObjet;
-						
 						// Only panels and the goal move the cursor forward; posts take no length.
 						// If the total goes past the rounded width plus 50 cm, the layout is wrong
 						// and the wall is wiped.
-						posObjets+=lalargeurTex;
+						posObjets+=tailleObjet;
 
 						
 						if( posObjets > (largeurArrondie+50)/100f) {

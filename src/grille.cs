@@ -54,8 +54,7 @@ public class grille : MonoBehaviour
 		bPareFiletSet = Global.bPareFilet;
         if (niveau > 1)
         {
-            Transform parent = transform.parent;
-            grille parentGrilleScript = parent.GetComponent<grille>();
+            grille parentGrilleScript = transform.parent.GetComponent<grille>();
 
             palissadeFronton = parentGrilleScript.palissadeFronton;
 
@@ -231,8 +230,7 @@ public class grille : MonoBehaviour
             // parent and only marks itself customised.
             if (niveau > 1)
             {
-                Transform parent = transform.parent;
-                grille parentGrilleScript = parent.GetComponent<grille>();
+                grille parentGrilleScript = transform.parent.GetComponent<grille>();
                 parentGrilleScript.changeHauteur(hauteur, bGlobal);
                 bPersonnalisee = true;
 
@@ -317,8 +315,7 @@ public class grille : MonoBehaviour
     {
         if (niveau > 1)
         {
-            Transform parent = transform.parent;
-            return parent.GetComponent<grille>().taille;
+            return transform.parent.GetComponent<grille>().taille;
         }
         return taille;
     }
@@ -622,8 +619,7 @@ public class grille : MonoBehaviour
     /// </summary>
     private void setListesGrilles()
     {
-        Transform transform = paliFrontonObjet.transform;
-        grillesPoteaux[] composantsGrillesPoteaux = transform.GetComponentsInChildren<grillesPoteaux>();
+        grillesPoteaux[] composantsGrillesPoteaux = paliFrontonObjet.GetComponentsInChildren<grillesPoteaux>();
         int iBoucle = 0;
         foreach (grillesPoteaux gp in composantsGrillesPoteaux)
         {

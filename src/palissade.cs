@@ -122,7 +122,7 @@ public class palissade : MonoBehaviour
         // Two metres and both corner pieces come off the ground length, and each corner piece
         // counts 100 less than its catalogue size. For example, 4200 with a 200 corner gives
         // 4200-200-200 = 3800.
-        longueur = (int)longueurTerrain - 200 - anglesLongueur;
+        longueur = longueurTerrain - 200 - anglesLongueur;
         // si la longueur est un nombre entier (/100) ou si les 10centimes du nombre sont inferieur a 50, on arrondi a l'entier inferieur
         if ((((float)longueur / 100) - Mathf.Floor((float)longueur / 100) < 0.5f) || Global.bVolley)
         {
@@ -924,20 +924,18 @@ public class palissade : MonoBehaviour
                 }
                 else if (tabConstruction[i].Contains("Angle"))
                 {
-                    int valeurAngle = 0;
-                    float valeurDecalage = TailleObjet;
                     if (ligneActu == 1)
                     {
                         // The rotation and shift for corners depend on the line and on whether
                         // this is the left (i == 1) or right end.
                         if (i == 1)
                         {
-                            objet.transform.Rotate(0, 0, -90 + valeurAngle);
-                            objet.transform.Translate(-valeurDecalage, 0, 0);
+                            objet.transform.Rotate(0, 0, -90);
+                            objet.transform.Translate(-TailleObjet, 0, 0);
                         }
                         else
                         {
-                            objet.transform.Rotate(0, 0, 180 + valeurAngle);
+                            objet.transform.Rotate(0, 0, 180);
                         }
 
                     }
@@ -970,8 +968,7 @@ public class palissade : MonoBehaviour
                 // and add no width.
                 if (!tabConstruction[i].Contains("poteau"))
                 {
-                    float dynamicIncrement = TailleObjet;
-                    posObjets += dynamicIncrement;
+                    posObjets += TailleObjet;
                     // The build stops once the position passes the rounded length plus 0.5 m,
                     // which guards against cells beyond the planned length.
                     if (posObjets > (longueurArrondie + 50) / 100f)
@@ -1413,7 +1410,7 @@ public class palissade : MonoBehaviour
 
             // The corner type is applied only if the current length reaches the minimum for that
             // type. Otherwise the previous toggle is restored.
-            if (valeurFloat / 1 >= scriptPiste.checkLongueurMinButBr(valeur))
+            if (valeurFloat >= scriptPiste.checkLongueurMinButBr(valeur))
             {
                 Global.angleType = valeur;
                 majLigne();
@@ -2330,7 +2327,7 @@ public class palissade : MonoBehaviour
         for (int i = 1; i < tabAccessoires1m.Length; i += 2)
         {
             // Each 1m55 panel passed adds the 5 cm shift to later 1 m markers.
-            if (sTempo == "grille1m55" && !tabConstruction[i].ToString().Contains("grille1m55"))
+            if (sTempo == "grille1m55" && !tabConstruction[i].Contains("grille1m55"))
             {
                 gapGrilles++;
                 tempo2m3m.Add(i + 2);
@@ -2405,11 +2402,11 @@ public class palissade : MonoBehaviour
         {
             if (tabConstruction[i] != null)
             {
-                if (sTempo == "grille1m55" && !tabConstruction[i].ToString().Contains("grille1m55"))
+                if (sTempo == "grille1m55" && !tabConstruction[i].Contains("grille1m55"))
                 {
                     gapPotIso++;
                 }
-                sTempo = tabConstruction[i].ToString();
+                sTempo = tabConstruction[i];
                 if (tabConstruction[i].Contains("grille2m"))
                 {
                     float CoteAccessoire = 0.8f;

@@ -44,7 +44,7 @@ public class savePHP : MonoBehaviour {
 	public void recoverCode(){
 		urlEnvoyee = url + "recoverCode2.php";
 		form = new WWWForm();
-		form.AddField("telephone",GameObject.Find("InputRappelTelephoneInternational").GetComponent<InputField>().text+string.Empty+GameObject.Find("InputRappelTel").GetComponent<InputField>().text);
+		form.AddField("telephone",GameObject.Find("InputRappelTelephoneInternational").GetComponent<InputField>().text+GameObject.Find("InputRappelTel").GetComponent<InputField>().text);
 		form.AddField("CP",GameObject.Find("InputRappelCP").GetComponent<InputField>().text);
 		StartCoroutine(PostData());
 	}
@@ -62,7 +62,7 @@ public class savePHP : MonoBehaviour {
 				urlEnvoyee = url + "saveProjectDesktop2.php" ;
 			}
 			form = new WWWForm();
-			form.AddField("telephone",accueil.international+string.Empty+accueil.telephone);
+			form.AddField("telephone",accueil.international+accueil.telephone);
 			form.AddField("CP",accueil.CodePostal);
 			form.AddField("ville",accueil.ville);
 			StartCoroutine(PostDataNouveau());
@@ -72,7 +72,7 @@ public class savePHP : MonoBehaviour {
 	public void renvoiCodeProject(){
 		urlEnvoyee = url + "renvoiCodeProject2.php" ;
 		form = new WWWForm();
-		form.AddField("telephone",accueil.international+string.Empty+accueil.telephone);
+		form.AddField("telephone",accueil.international+accueil.telephone);
 		form.AddField("CP",accueil.CodePostal);
 		form.AddField("ville",accueil.ville);
 		StartCoroutine(PostData());
@@ -315,7 +315,7 @@ public class savePHP : MonoBehaviour {
 		Text textCode = GameObject.Find("CartoucheCodeProjet").GetComponent<Text>();
 		string[] tab = Regex.Split(textCode.text, " .rev");
 		Debug.Log(tab[0]);
-		GameObject.Find("CartoucheCodeProjet").GetComponent<Text>().text = tab[0] + " .rev" + Global.nbSave;
+		textCode.text = tab[0] + " .rev" + Global.nbSave;
 		savePiste();
 		saveGlobales();
 		saveCouleurs();
@@ -498,7 +498,7 @@ public class savePHP : MonoBehaviour {
 		}
 		// id_projet must be set before majUI and validerInfos run, because every later save and
 		// open posts it.
-		accueil.id_projet = int.Parse(string.Empty + received_data[0]);
+		accueil.id_projet = int.Parse(received_data[0]);
 		majUI(0);
 		scriptAccueil.validerInfos(bValider);
 	}
@@ -555,21 +555,21 @@ public class savePHP : MonoBehaviour {
 		if (www.text != "FAIL"){
 			string[] received_data = Regex.Split(www.text, "/-/");
 			Debug.Log(received_data[8]);				
-			piste.longueurPF = int.Parse(string.Empty + received_data[0]);
-			piste.largeurPF = int.Parse(string.Empty + received_data[1]);
-			piste.longueurTerrain = int.Parse(string.Empty + received_data[2]);
-			piste.largeurTerrain = int.Parse(string.Empty + received_data[3]);
-			piste.longueurPFMax = int.Parse(string.Empty + received_data[4]);
-			piste.largeurPFMax = int.Parse(string.Empty + received_data[5]);
-			piste.nbCouloirs = int.Parse(string.Empty + received_data[6]);
+			piste.longueurPF = int.Parse(received_data[0]);
+			piste.largeurPF = int.Parse(received_data[1]);
+			piste.longueurTerrain = int.Parse(received_data[2]);
+			piste.largeurTerrain = int.Parse(received_data[3]);
+			piste.longueurPFMax = int.Parse(received_data[4]);
+			piste.largeurPFMax = int.Parse(received_data[5]);
+			piste.nbCouloirs = int.Parse(received_data[6]);
 			// nbCouloirsPrec is seeded with the loaded lane count, so the previous and current
 			// counts start out equal.
-			piste.nbCouloirsPrec = int.Parse(string.Empty + received_data[6]);
-			piste.largeurCouloirs = int.Parse(string.Empty + received_data[7]);
-			piste.securiteAutourPiste =  int.Parse(string.Empty + received_data[8]);
-			piste.securiteInterieurPiste =  int.Parse(string.Empty + received_data[9]);
-			piste.PFLibre = stringToBool(string.Empty + received_data[10]);
-			piste.QuartOuDemi = stringToBool(string.Empty + received_data[11]);
+			piste.nbCouloirsPrec = int.Parse(received_data[6]);
+			piste.largeurCouloirs = int.Parse(received_data[7]);
+			piste.securiteAutourPiste =  int.Parse(received_data[8]);
+			piste.securiteInterieurPiste =  int.Parse(received_data[9]);
+			piste.PFLibre = stringToBool(received_data[10]);
+			piste.QuartOuDemi = stringToBool(received_data[11]);
 				
 			majUIPiste();
 		} else {
@@ -672,51 +672,51 @@ public class savePHP : MonoBehaviour {
 			Global.bVolley = stringToBool(received_data[0]);
 			Global.bButBresilienGauche = stringToBool(received_data[1]);
 			Global.bButBresilienDroite = stringToBool(received_data[2]);
-			Global.largeurButBresilienGauche = int.Parse(string.Empty + received_data[3]);
-			Global.largeurButBresilienDroite = int.Parse(string.Empty + received_data[4]);
-			Global.angleType = int.Parse(string.Empty + received_data[5]); 
+			Global.largeurButBresilienGauche = int.Parse(received_data[3]);
+			Global.largeurButBresilienDroite = int.Parse(received_data[4]);
+			Global.angleType = int.Parse(received_data[5]); 
 			Global.bPareFilet = stringToBool(received_data[6]);
-			Global.hauteurCadresDefaut0 = int.Parse(string.Empty + received_data[7]);
-			Global.hauteurCadresDefaut1 = int.Parse(string.Empty + received_data[8]);
-			Global.hauteurCadresDefaut2 = int.Parse(string.Empty + received_data[9]);
-			Global.hauteurCadresDefaut3 = int.Parse(string.Empty + received_data[10]);
+			Global.hauteurCadresDefaut0 = int.Parse(received_data[7]);
+			Global.hauteurCadresDefaut1 = int.Parse(received_data[8]);
+			Global.hauteurCadresDefaut2 = int.Parse(received_data[9]);
+			Global.hauteurCadresDefaut3 = int.Parse(received_data[10]);
 			Global.bPanierBasketLateralGauche = stringToBool(received_data[11]);
 			Global.bPanierBasketLateralDroite = stringToBool(received_data[12]);
-			Global.hauteurPanierBasketLateralGauche = int.Parse(string.Empty + received_data[13]);
-			Global.hauteurPanierBasketLateralDroite = int.Parse(string.Empty + received_data[14]);
-			Global.typeGrille = int.Parse(string.Empty + received_data[15]);
-			Global.butGaucheRemplissageCoteGauche = int.Parse(string.Empty + received_data[16]);
-			Global.butGaucheRemplissageCoteDroite = int.Parse(string.Empty + received_data[17]);
-			Global.butDroiteRemplissageCoteGauche = int.Parse(string.Empty + received_data[18]);
-			Global.butDroiteRemplissageCoteDroite = int.Parse(string.Empty + received_data[19]);
-			Global.butGaucheRemplissageHaut = int.Parse(string.Empty + received_data[20]);
-			Global.butGaucheRemplissageBas = int.Parse(string.Empty + received_data[21]);
-			Global.butDroiteRemplissageHaut = int.Parse(string.Empty + received_data[22]);
-			Global.butDroiteRemplissageBas = int.Parse(string.Empty + received_data[23]);
-			Global.hauteurPareBallonDefaut0 = int.Parse(string.Empty + received_data[24]);
-			Global.hauteurPareBallonDefaut1 = int.Parse(string.Empty + received_data[25]);
-			Global.hauteurPareBallonDefaut2 = int.Parse(string.Empty + received_data[26]);
-			Global.hauteurPareBallonDefaut3 = int.Parse(string.Empty + received_data[27]);
+			Global.hauteurPanierBasketLateralGauche = int.Parse(received_data[13]);
+			Global.hauteurPanierBasketLateralDroite = int.Parse(received_data[14]);
+			Global.typeGrille = int.Parse(received_data[15]);
+			Global.butGaucheRemplissageCoteGauche = int.Parse(received_data[16]);
+			Global.butGaucheRemplissageCoteDroite = int.Parse(received_data[17]);
+			Global.butDroiteRemplissageCoteGauche = int.Parse(received_data[18]);
+			Global.butDroiteRemplissageCoteDroite = int.Parse(received_data[19]);
+			Global.butGaucheRemplissageHaut = int.Parse(received_data[20]);
+			Global.butGaucheRemplissageBas = int.Parse(received_data[21]);
+			Global.butDroiteRemplissageHaut = int.Parse(received_data[22]);
+			Global.butDroiteRemplissageBas = int.Parse(received_data[23]);
+			Global.hauteurPareBallonDefaut0 = int.Parse(received_data[24]);
+			Global.hauteurPareBallonDefaut1 = int.Parse(received_data[25]);
+			Global.hauteurPareBallonDefaut2 = int.Parse(received_data[26]);
+			Global.hauteurPareBallonDefaut3 = int.Parse(received_data[27]);
 			Global.bAnglesDansPalissade = stringToBool(received_data[28]);
-			Global.hauteurPanierBasketGauche = int.Parse(string.Empty + received_data[29]);
+			Global.hauteurPanierBasketGauche = int.Parse(received_data[29]);
 			// The basket flags are not stored separately. A height above zero turns the basket on,
 			// but a zero height does not turn it off here.
 			if (Global.hauteurPanierBasketGauche > 0){
 				Global.bPanierBasketGauche = true;
 			}
-			Global.hauteurPanierBasketDroite = int.Parse(string.Empty + received_data[30]);
+			Global.hauteurPanierBasketDroite = int.Parse(received_data[30]);
 			if (Global.hauteurPanierBasketDroite > 0){
 				Global.bPanierBasketDroite = true;
 			}
 			Global.bPlatine = stringToBool(received_data[31]);
 			Global.bEntretoiseVisible = stringToBool(received_data[32]);
-			Global.nbSave = int.Parse(string.Empty + received_data[33]);
+			Global.nbSave = int.Parse(received_data[33]);
 			// code projet
 			Text textCode = GameObject.Find("CartoucheCodeProjet").GetComponent<Text>();
 			// Appends the stored revision to the code label, giving for example "- Code X du
 			// <date> .rev3". sauvegardeProjet later splits the label on " .rev" to replace that
 			// suffix.
-			GameObject.Find("CartoucheCodeProjet").GetComponent<Text>().text = textCode.text + " .rev"+ Global.nbSave;
+			textCode.text = textCode.text + " .rev"+ Global.nbSave;
 			majUIGlobales();
 			scriptAccueil.ouvrirAppli();
 		} else {
@@ -934,17 +934,17 @@ public class savePHP : MonoBehaviour {
 			string[] received_data = Regex.Split(www.text, "/-/");
 			if (www.text != string.Empty){
 				scriptCouleurs.selectionnerObjet(2);
-				scriptCouleurs.changeCouleur(int.Parse(string.Empty + received_data[0]));
+				scriptCouleurs.changeCouleur(int.Parse(received_data[0]));
 				scriptCouleurs.selectionnerObjet(1);
-				scriptCouleurs.changeCouleur(int.Parse(string.Empty + received_data[1]));
+				scriptCouleurs.changeCouleur(int.Parse(received_data[1]));
 				scriptCouleurs.selectionnerObjet(3);
-				scriptCouleurs.changeCouleur(int.Parse(string.Empty + received_data[2]));
+				scriptCouleurs.changeCouleur(int.Parse(received_data[2]));
 				scriptCouleurs.selectionnerObjet(4);
-				scriptCouleurs.changeCouleur(int.Parse(string.Empty + received_data[3]));
+				scriptCouleurs.changeCouleur(int.Parse(received_data[3]));
 				scriptCouleurs.selectionnerObjet(5);
-				scriptCouleurs.changeCouleur(int.Parse(string.Empty + received_data[4]));
+				scriptCouleurs.changeCouleur(int.Parse(received_data[4]));
 				scriptCouleurs.selectionnerObjet(6);
-				scriptCouleurs.changeCouleur(int.Parse(string.Empty + received_data[5]));
+				scriptCouleurs.changeCouleur(int.Parse(received_data[5]));
 			}
 				
 		} else {
@@ -1091,7 +1091,7 @@ public class savePHP : MonoBehaviour {
 		} else if (laquelle == 2){
 			string dadate = System.DateTime.Now.ToString("dd/MM/yyyy");
 			Text textCode = GameObject.Find("CartoucheCodeProjet").GetComponent<Text>();
-			GameObject.Find("CartoucheCodeProjet").GetComponent<Text>().text = textCode.text + " du " + dadate;
+			textCode.text = textCode.text + " du " + dadate;
 		}
 	}
 	

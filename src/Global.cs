@@ -859,23 +859,6 @@ public GameObject cameraUI;	// Variable liée à la caméra UI.
         bEntretoiseVisible = bAfficher;
 
         majEntretoises();
-
-        Color couleurMatGrilles = matEntretoises.color;
-        Color couleurMatGrillesCache = matEntretoisesCacheVis.color;
-
-        if (!bEntretoiseVisible)
-        {
-            couleurMatGrilles.a = 0;
-            couleurMatGrillesCache.a = 0;
-        }
-        else
-        {
-            couleurMatGrilles.a = 1;
-            couleurMatGrillesCache.a = 1;
-        }
-
-        matEntretoises.color = couleurMatGrilles;
-        matEntretoisesCacheVis.color = couleurMatGrillesCache;
     }
 
     /// <summary>

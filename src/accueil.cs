@@ -65,8 +65,6 @@ public class accueil : MonoBehaviour {
 	public GameObject panneauWait;
 	public Scrollbar scrollWait;
 
-	private static Dictionary<string, int> ey;
-	private static Dictionary<string, int> ez;
 
 	void Start () {
 		// Starts on the nine-digit rule that goes with the default code 33.

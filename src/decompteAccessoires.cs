@@ -236,8 +236,6 @@ public class decompteAccessoires : MonoBehaviour {
 						// Ajout filet ou entretoise pour les cadres d'angle
 						if(Global.angleType == 2 && unCadre.bAngle){
 
-							int ppb = unCadre.palissadeFronton;
-
 							grilleparefilet45 childDiagonal45 = unCadre.GetComponentInChildren<grilleparefilet45>();
 							grilleparefilet140 childDiagonal140 = unCadre.GetComponentInChildren<grilleparefilet140>();
 

@@ -127,10 +127,6 @@ public class fronton : MonoBehaviour {
 			Destroy(child.gameObject);
 		}
 
-		foreach (Transform child in gameObject.transform) {
-			Destroy(child.gameObject);
-		}
-
 		Array.Clear(tabBase, 0,tabBase.Length);
 		Array.Clear(tabConstruction,0,tabConstruction.Length);
 		Array.Clear(tabAccessoiresPoubelle,0,tabAccessoiresPoubelle.Length);
@@ -578,7 +574,6 @@ public class fronton : MonoBehaviour {
 							pot.indice = pos;
 							pot.palissadeFronton = ligneActu;
 							pot.paliFrontonObjet=gameObject;
-							pot.bPareBallon = true;
 							
 							// ajuster les poteaux pour l'orientation
 							
@@ -860,7 +855,7 @@ public class fronton : MonoBehaviour {
 		grille[] tabGrilles = gameObject.transform.GetComponentsInChildren<grille>();
 		foreach(grille item in tabGrilles ) {
 			// il faut éviter les combos en double de hauteurs cadres! que des 1 sans redimensionnement hors éléments ajustés à la main
-			if( item.niveau == 1 && item.niveau == 1 ) {
+			if( item.niveau == 1 ) {
 				item.changeHauteur(iHauteur, true);
 			}
 		}

@@ -192,12 +192,6 @@ public class palissade : MonoBehaviour
         }
         else
         {
-            // Destroy is deferred until the end of the frame, so the children stay enumerable here
-            // and the second pass finds the same objects.
-            foreach (Transform child in gameObject.transform)
-            {
-                Destroy(child.gameObject);
-            }
             foreach (Transform child in gameObject.transform)
             {
                 Destroy(child.gameObject);
@@ -727,7 +721,6 @@ public class palissade : MonoBehaviour
         float profondeurMax = 0;
         GameObject objet = null;
         bool bPremiereGrille = false;
-        bool bFremiereAccessoire = false;
         grille grilleTempo = null;
         for (int i = 1; i < tabConstruction.Length; i++)
         {
@@ -1080,15 +1073,6 @@ public class palissade : MonoBehaviour
             {
                 g.initGrille(true);
             }
-        }
-        float profondeurTempo;
-        if (ligneActu == 1)
-        {
-            profondeurTempo = -largeurTerrain;
-        }
-        else
-        {
-            profondeurTempo = largeurTerrain;
         }
         creerBlocsCapteurs();
         // The end lines are rebuilt after the lower line, or after an insertion on the upper line,
@@ -1818,8 +1802,6 @@ public class palissade : MonoBehaviour
                 largeurAccessoire = 2;
             }
 
-            // nomInter is read but not used.
-            string nomInter = tabConstruction[positionInterAccessoire];
             int indKill = 0;
             int indKill2 = -1;
             int next = 0;
@@ -1892,7 +1874,6 @@ public class palissade : MonoBehaviour
         bool bGrille1Trouvee = false;
         bool bGrille2Trouvee = false;
         Vector3 posGrille = new Vector3(0, 0, 0);
-        Vector3 posGrille2 = new Vector3(0, 0, 0);
         GameObject objKillCible = null;
         GameObject objKillCible2 = null;
         if (indice2eGrille != -1)
@@ -1910,11 +1891,7 @@ public class palissade : MonoBehaviour
                 bGrille1Trouvee = true;
                 if (indice2eGrille != -1)
                 {
-                    if (indice - indice2eGrille < 0)
-                    {
-                        posGrille.x = posGrille.x;
-                    }
-                    else
+                    if (indice - indice2eGrille >= 0)
                     {
                         posGrille.x -= 1;
                     }
@@ -1938,7 +1915,6 @@ public class palissade : MonoBehaviour
             }
             else if (g.indice == indice2eGrille && !bGrille2Trouvee)
             {
-                posGrille2 = g.transform.parent.position;
                 nbGrillesTrouvees++;
                 bGrille2Trouvee = true;
                 if (nbGrillesTrouvees < nbGrillesCherchees)
@@ -2201,9 +2177,6 @@ public class palissade : MonoBehaviour
     }
     public void suppressionAccessoire(string nomAccessoire, int position)
     {
-        // tabTempo refers to the same array, so the cleared cells below are already seen through
-        // it.
-        string[] tabTempo = tabAccessoiresConstruction;
         if (nomAccessoire.Contains("PMR"))
         {
             countNbPMR--;
@@ -2241,7 +2214,7 @@ public class palissade : MonoBehaviour
             {
                 tabAccessoiresConstruction[i] = null;
             }
-            RazLigne(tabTempo);
+            RazLigne(tabAccessoiresConstruction);
         }
         else
         {
@@ -2276,14 +2249,7 @@ public class palissade : MonoBehaviour
 
                 }
             }
-            if (tabTempo != null)
-            {
-                RazLigne(tabTempo);
-            }
-            else
-            {
-                RazLigne(tabAccessoiresConstruction);
-            }
+            RazLigne(tabAccessoiresConstruction);
         }
         creerBlocsCapteurs();
     }

@@ -211,9 +211,7 @@ public class savePHP : MonoBehaviour {
 				jGrilles.Add(JGrille);
 				int taille = grille.taille;
 				// Level 2 and level 3 grids take the parent grid's taille in place of their own.
-				if (grille.niveau == 2){
-					taille = grille.transform.parent.GetComponent<grille>().taille;
-				} else if (grille.niveau == 3){
+				if (grille.niveau == 2 || grille.niveau == 3){
 					taille = grille.transform.parent.GetComponent<grille>().taille;
 				}
 				JGrille.AddField("palissadeFronton",grille.palissadeFronton);

@@ -612,8 +612,8 @@ public class fronton : MonoBehaviour {
 							}
 
 							// With no corners, derniereGrille is taken after the post at Length-3.
-							// The next panel becomes the last one, and line 579 sets it again
-							// after the loop.
+							// The next panel becomes the last one, and the angleType == 0 block after
+							// the loop sets it again.
 							if( Global.angleType == 0 && pos == tabBase.Length-3 ) {
 								// on retient juste le premier
 								derniereGrilleSet = true;

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 12 : accessoires glissés sur les blocs capteurs de la clôture, retirés d'un clic.
+// Accessoires glissés sur les blocs capteurs de la clôture, retirés d'un clic.
 public class AccessoiresClotures {
 
 	const string Bloc2mHaut = "Capteurs2mHaut/blocCapteur(Clone)#2";

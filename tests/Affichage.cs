@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 using Img = UnityEngine.UI.Image;
 
-// Couleurs (job 13), options d'affichage (job 17), menus et panneaux (job 18), outils (job 19).
+// Couleurs, options d'affichage, menus et panneaux, outils.
 public class Affichage {
 
 	[Fact]

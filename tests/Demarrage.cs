@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Démarrage, relance et sortie (job 1), formulaire du nouveau projet (job 2).
+/// Démarrage, relance et sortie, formulaire du nouveau projet.
 /// </summary>
 public class Demarrage {
 

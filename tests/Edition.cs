@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 9, 10 et 11 : édition d'une grille, d'un poteau, pare-ballons, remplissage des buts.
+// Édition d'une grille, d'un poteau, pare-ballons, remplissage des buts.
 public class EditionClotures {
 
 	const string Grille = "PalissadeHaut/grille2m(Clone)#2";

@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 using Img = UnityEngine.UI.Image;
 
-// Capture envoyée par courriel (job 14), devis (job 15) et photo de fond (job 16).
+// Capture envoyée par courriel, devis et photo de fond.
 public class Images {
 
 	[Fact]

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 7 : options de la clôture (volley, buts brésiliens, paniers latéraux, angles, cadres, remplissage).
+// Options de la clôture (volley, buts brésiliens, paniers latéraux, angles, cadres, remplissage).
 public class OptionsClotures {
 
 	static readonly string[] Palissades = { "PalissadeHaut", "palissadeBas" };

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Piste et plateforme (job 8).
+/// Piste et plateforme.
 /// </summary>
 public class Piste {
 
